@@ -1,10 +1,11 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>
 /// Banner that slides in from the right, bobs up and down, swaps between two pictures and slides
 /// back out.
 /// </summary>
-public class Banner : MonoBehaviour {
+public class Banner : MonoBehaviour, IPointerDownHandler {
 
   public const int BANNER_1 = 1;
   public const int BANNER_2 = 2;
@@ -195,6 +196,39 @@ public class Banner : MonoBehaviour {
 
   public void None(){
     SetMode(Mode.none);
+  }
+
+  // タップされたバナーの効果
+  public void OnPointerDown(PointerEventData eventData){
+    MainManager mm = MainManager.Instance;
+    Area area = Area.Instance;
+    if(id == BANNER_1){
+      area.FeverStart();
+      Fadeout();
+      area.ResetSaleOpenNum();
+    }else if(id == BANNER_2){
+      area.FeverStart();
+      Fadeout();
+      area.ResetSaleLeaderOpenNum();
+    }else if(id == BANNER_3){
+      // レビューを開いたら、設定画面と同じく以後は出さない
+      Application.OpenURL(MainManager.STORE_TUNAKORO_URL);
+      PlayerPrefs.SetInt("isReview", 1);
+      area.isReview = true;
+      mm.returnLeader = MainManager.RETURN_LEADER_REVIEW;
+      area.FeverStart();
+      Fadeout();
+      area.ResetReviewOpenNum();
+    }else if(id == BANNER_4){
+      mm.returnLeader = MainManager.RETURN_LEADER_MOVIE;
+      mm.ShowMovie(MainManager.MOVIE_TYPE_FEVER);
+      Fadeout();
+      area.ResetAdverOpenNum();
+    }else if(id == BANNER_5){
+      mm.ShowMovie(MainManager.MOVIE_TYPE_WARP);
+      Fadeout();
+      area.ResetWarpOpenNum();
+    }
   }
 
 }

@@ -159,7 +159,8 @@ namespace UnityEngine {
 		}
 		static void Report (Exception e) {
 			exceptions.Add (e);
-			Console.Error.WriteLine ("[exception] " + e);
+			string at = (e.StackTrace ?? "").Split ('\n')[0].Trim ();
+			Console.Error.WriteLine ("[exception] " + e.GetType ().Name + ": " + e.Message + " " + at);
 		}
 
 		internal static IEnumerable<GameObject> AllObjects () {
