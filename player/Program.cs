@@ -6,12 +6,9 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Program {
-	const int DRAG_FRAMES = 6;
-
 	public static void Main () {
 		Console.OutputEncoding = Encoding.UTF8;
 		Engine.Boot ();
@@ -42,11 +39,17 @@ public static class Program {
 			Engine.Play (float.Parse (rest, CultureInfo.InvariantCulture));
 			break;
 		case "click":
-			Click (Find (rest));
+			Engine.Click (Find (rest));
 			break;
 		case "drag":
 			string[] d = rest.Split (' ');
-			Drag (d[0], new Vector2 (Number (d[1]), Number (d[2])));
+			if (d[0].Contains (",") && !d[0].Contains ("/")) {
+				string[] xy = d[0].Split (',');
+				Engine.Drag (null, new Vector2 (Number (xy[0]), Number (xy[1])), new Vector2 (Number (d[1]), Number (d[2])));
+			} else {
+				GameObject go = Find (d[0]);
+				Engine.Drag (go, Engine.ScreenPoint (go), new Vector2 (Number (d[1]), Number (d[2])));
+			}
 			break;
 		case "type":
 			string[] t = rest.Split (new[] { ' ' }, 2);
@@ -86,64 +89,6 @@ public static class Program {
 		return go;
 	}
 
-	static Vector2 ScreenPoint (GameObject go) {
-		return GameObject.Find ("Main Camera").GetComponent<Camera> ().WorldToScreenPoint (go.transform.position);
-	}
-
-	static void Send<T> (GameObject go, Action<T> handler) {
-		if (go != null && go.activeInHierarchy) {
-			foreach (T h in go.GetComponents<T> ()) {
-				handler (h);
-			}
-		}
-	}
-
-	// 押して離す (2フレーム)
-	static void Click (GameObject go) {
-		Vector2 p = ScreenPoint (go);
-		PointerEventData data = new PointerEventData { position = p, pressPosition = p };
-		Engine.Touch (TouchPhase.Began, p, Vector2.zero);
-		Send<IPointerDownHandler> (go, h => h.OnPointerDown (data));
-		Engine.Step ();
-		Engine.Touch (TouchPhase.Ended, p, Vector2.zero);
-		Send<IPointerUpHandler> (go, h => h.OnPointerUp (data));
-		Send<IPointerClickHandler> (go, h => h.OnPointerClick (data));
-		Engine.Step ();
-	}
-
-	// 指を置いて何フレームかで動かし、離す
-	static void Drag (string from, Vector2 move) {
-		GameObject go = null;
-		Vector2 p;
-		if (from.Contains (",") && !from.Contains ("/")) {
-			string[] xy = from.Split (',');
-			p = new Vector2 (Number (xy[0]), Number (xy[1]));
-		} else {
-			go = Find (from);
-			p = ScreenPoint (go);
-		}
-		PointerEventData data = new PointerEventData { position = p, pressPosition = p };
-		Engine.Touch (TouchPhase.Began, p, Vector2.zero);
-		Send<IPointerDownHandler> (go, h => h.OnPointerDown (data));
-		Engine.Step ();
-		Vector2 step = move * (1f / DRAG_FRAMES);
-		for (int i = 0; i < DRAG_FRAMES; i++) {
-			p = p + step;
-			data.position = p;
-			data.delta = step;
-			Engine.Touch (TouchPhase.Moved, p, step);
-			if (i == 0) {
-				Send<IBeginDragHandler> (go, h => h.OnBeginDrag (data));
-			}
-			Send<IDragHandler> (go, h => h.OnDrag (data));
-			Engine.Step ();
-		}
-		Engine.Touch (TouchPhase.Ended, p, Vector2.zero);
-		Send<IEndDragHandler> (go, h => h.OnEndDrag (data));
-		Send<IPointerUpHandler> (go, h => h.OnPointerUp (data));
-		Engine.Step ();
-	}
-
 	// ボタンのクリックの代わり: 部品の public メソッドを呼ぶ
 	static void Call (string[] a) {
 		GameObject go = Find (a[0]);
@@ -171,7 +116,7 @@ public static class Program {
 			return;
 		}
 		StringBuilder sb = new StringBuilder (new string (' ', depth * 2) + go.name);
-		Vector2 p = ScreenPoint (go);
+		Vector2 p = Engine.ScreenPoint (go);
 		sb.AppendFormat (CultureInfo.InvariantCulture, " ({0:0},{1:0})", p.x, p.y);
 		Text text = go.GetComponents<Text> ().FirstOrDefault ();
 		if (text != null && text.enabled) {

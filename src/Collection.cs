@@ -459,6 +459,11 @@ public class Collection : MonoBehaviour
 
 	public void OnMoveDetailGoodsComplete()
 	{
+		// Both pages' tweens end here; only the first ends the move, so each move counts once.
+		if (mode != Mode.detailGoodsMove)
+		{
+			return;
+		}
 		SetMode(Mode.detailGoods);
 		cnt += 1;
 		// Every seventh completed page move shows an interstitial ad and restarts the count.

@@ -123,6 +123,11 @@ public class Conveyor : MonoBehaviour {
                     dropList[index] = baggage;
                     baggage.toDropAnim = Baggage.STATE_TO_DROP_1;
                     baggage.transform.localScale = Vector3.one * DROP_SCALE;
+                    // フィーバーのアレもベルトを離れたら数から外す(普通の車に戻れるように)
+                    if (baggage.fever) {
+                        baggage.fever = false;
+                        area.feverBaggageCount--;
+                    }
                 }
             }
         }

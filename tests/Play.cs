@@ -20,7 +20,43 @@ static class Play {
 		return dataPath;
 	}
 
+	/// <summary>Boots a new save holding these ints ("key", value, ...), as a save left by earlier play.</summary>
+	public static string BootSaved (params object[] ints) {
+		string dir = Boot ();
+		for (int i = 0; i < ints.Length; i += 2) {
+			PlayerPrefs.SetInt ((string)ints[i], (int)ints[i + 1]);
+		}
+		PlayerPrefs.Save ();
+		return Boot (dir);
+	}
+
+	/// <summary>Boots a save past the first prologue (and holding these ints too): the game, in play.</summary>
+	public static Area Resume (params object[] ints) {
+		object[] all = new object[ints.Length + 2];
+		all[0] = "proStory0";
+		all[1] = 1;
+		ints.CopyTo (all, 2);
+		BootSaved (all);
+		Wait (8);
+		return Get<Area> ("Container/Game/Area");
+	}
+
 	public static void Wait (float seconds) { Engine.Play (seconds); }
+
+	/// <summary>Boots a new save and plays on to the first chapter's game, in play.</summary>
+	public static Area ToGame () {
+		Boot ();
+		Wait (5);
+		Get<Story> ("Container/Story").ProStoryTutorialSkip ();
+		Wait (4);
+		return Get<Area> ("Container/Game/Area");
+	}
+
+	public static void Click (string path) { Engine.Click (Find (path)); }
+
+	public static void Drag (string path, float dx, float dy) {
+		Engine.Drag (Find (path), Engine.ScreenPoint (Find (path)), new Vector2 (dx, dy));
+	}
 
 	public static GameObject Find (string path) { return Engine.FindPath (path); }
 

@@ -271,7 +271,7 @@ namespace UnityEngine {
 	}
 
 	public class Behaviour : Component {
-		private bool isEnabled = true;
+		internal bool isEnabled = true;
 		public bool enabled {
 			get { return isEnabled; }
 			set {
@@ -303,10 +303,23 @@ namespace UnityEngine {
 		internal bool started;
 		internal List<Coroutine> coroutines = new List<Coroutine> ();
 
+		// Unity の写しは新しい部品に、保存される public の欄 (値、文字列、物の参照、配列とリストは中身ごと) だけを写す
 		internal override Component Clone () {
-			MonoBehaviour m = (MonoBehaviour)base.Clone ();
-			m.started = false;
-			m.coroutines = new List<Coroutine> ();
+			MonoBehaviour m = (MonoBehaviour)Activator.CreateInstance (GetType ());
+			m.isEnabled = isEnabled;
+			for (Type t = GetType (); t != typeof(MonoBehaviour); t = t.BaseType) {
+				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
+					object v = f.GetValue (this);
+					Type type = f.FieldType;
+					if (type.IsArray && v != null) {
+						f.SetValue (m, ((Array)v).Clone ());
+					} else if (type.IsGenericType && type.GetGenericTypeDefinition () == typeof(List<>) && v != null) {
+						f.SetValue (m, Activator.CreateInstance (type, v));
+					} else if (type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom (type)) {
+						f.SetValue (m, v);
+					}
+				}
+			}
 			return m;
 		}
 		internal override void Wake () {

@@ -8,9 +8,11 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine {
 	public static class Engine {
+		const int DRAG_FRAMES = 6;
 		internal static List<Transform> roots = new List<Transform> ();
 		internal static List<Object> destroyQueue = new List<Object> ();
 		static Dictionary<string, GameObject> views = new Dictionary<string, GameObject> ();
@@ -125,6 +127,56 @@ namespace UnityEngine {
 				}
 			}
 			return null;
+		}
+
+		/// <summary>Where an object shows on the screen, through the main camera.</summary>
+		public static Vector2 ScreenPoint (GameObject go) {
+			return GameObject.Find ("Main Camera").GetComponent<Camera> ().WorldToScreenPoint (go.transform.position);
+		}
+
+		static void Send<T> (GameObject go, Action<T> handler) {
+			if (go != null && go.activeInHierarchy) {
+				foreach (T h in go.GetComponents<T> ()) {
+					handler (h);
+				}
+			}
+		}
+
+		/// <summary>A touch down and up on the object, over two frames, reaching its pointer handlers.</summary>
+		public static void Click (GameObject go) {
+			Vector2 p = ScreenPoint (go);
+			PointerEventData data = new PointerEventData { position = p, pressPosition = p };
+			Touch (TouchPhase.Began, p, Vector2.zero);
+			Send<IPointerDownHandler> (go, h => h.OnPointerDown (data));
+			Step ();
+			Touch (TouchPhase.Ended, p, Vector2.zero);
+			Send<IPointerUpHandler> (go, h => h.OnPointerUp (data));
+			Send<IPointerClickHandler> (go, h => h.OnPointerClick (data));
+			Step ();
+		}
+
+		/// <summary>A touch at p (on the object go, if any) moved by move over six frames, then lifted.</summary>
+		public static void Drag (GameObject go, Vector2 p, Vector2 move) {
+			PointerEventData data = new PointerEventData { position = p, pressPosition = p };
+			Touch (TouchPhase.Began, p, Vector2.zero);
+			Send<IPointerDownHandler> (go, h => h.OnPointerDown (data));
+			Step ();
+			Vector2 step = move * (1f / DRAG_FRAMES);
+			for (int i = 0; i < DRAG_FRAMES; i++) {
+				p = p + step;
+				data.position = p;
+				data.delta = step;
+				Touch (TouchPhase.Moved, p, step);
+				if (i == 0) {
+					Send<IBeginDragHandler> (go, h => h.OnBeginDrag (data));
+				}
+				Send<IDragHandler> (go, h => h.OnDrag (data));
+				Step ();
+			}
+			Touch (TouchPhase.Ended, p, Vector2.zero);
+			Send<IEndDragHandler> (go, h => h.OnEndDrag (data));
+			Send<IPointerUpHandler> (go, h => h.OnPointerUp (data));
+			Step ();
 		}
 
 		static void Broadcast (string method, object arg) {
