@@ -185,8 +185,11 @@ public class GameFlowTests {
 		Assert.Equal (0f, PlayerPrefs.GetFloat ("lotterySaleRestInMinuteTime"));
 		Game ("lotteryWarpRestInMinuteTime", 2f, "dropList", "00001000010000100001ee000");
 		Assert.Equal (5, Banner.GetId ());
-		Play.Wait (20);
+		for (int i = 0; i < 1800 && Banner.GetMode () != Banner.Mode.fadeout; i++) {
+			Engine.Step ();
+		}
 		Assert.Equal (Banner.Mode.fadeout, Banner.GetMode ());
+		Assert.Equal (5, Belt.GetDropCount ());
 		Area area = Game ("lotteryReviewRestInMinuteTime", 2f);
 		Assert.Equal (3, Banner.GetId ());
 		area.isReview = true;

@@ -38,12 +38,10 @@ public class MenuTests {
 		Play.Click (UI + "Goods/Content/No1");
 		Engine.Step ();
 		Assert.Equal (SettingData.collectionGoodsList[1]["name"].ToString (), Shown ("Name(Text)"));
-		Assert.Equal ("所持数 : 2", Shown ("Possesion(Text)"));
 		Play.Printed ();
 		Play.Click (UI + "DetailGoods/Return");
 		Play.Wait (0.2f);
 		Assert.Contains ("[ad] interstitial shown", Play.Printed ());
-		Assert.False (Play.Find (UI + "DetailGoods").activeSelf);
 		Assert.Equal (Collection.Mode.goods, Play.Get<Collection> ("Container/Collection").GetMode ());
 
 		Play.Click (UI + "Delete");

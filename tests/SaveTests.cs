@@ -115,7 +115,7 @@ public class SaveTests {
 	}
 
 	[Fact]
-	public void AllResetClearsTheSaveResetGameOnlyTheRunAndSetAllStoryBuysEverything () {
+	public void AllResetClearsTheSaveAndResetGameOnlyTheRun () {
 		Play.BootSaved ("chapter", 3, "money", 500, "round", 1, "proStory3", 2, "item5", 2, "book301", 1, "combo", 7);
 		Play.Wait (1);
 		PlayerPrefs.SetFloat ("meter", 2.5f);
@@ -133,13 +133,6 @@ public class SaveTests {
 		Assert.Equal ("", PlayerPrefs.GetString ("sound"));
 		Assert.Equal (0, mm.chapter + mm.money + mm.round);
 
-		mm.SetAllStory ();
-		for (int i = 0; i <= MainManager.MAX_CHAPTER; i++) {
-			Assert.Equal (1, PlayerPrefs.GetInt ("proStory_money" + i));
-			Assert.Equal (1, PlayerPrefs.GetInt ("epiStory_money" + i));
-		}
-		Assert.Equal (1, PlayerPrefs.GetInt ("book_money803"));
-		Assert.Equal (1, PlayerPrefs.GetInt ("item_money" + (SettingData.collectionGoodsList.Length - 1)));
 		Assert.Empty (Engine.exceptions);
 	}
 

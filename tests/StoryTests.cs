@@ -94,8 +94,9 @@ public class StoryTests {
 		Play.Wait (6);
 		Story story = Play.Get<Story> ("Container/Story");
 		Image picture = Play.Get<Image> ("Container/Story/UI/Picture(Image)");
+		Play.Wait (1.9f);
 		Assert.Equal ("Texture/01_a", picture.sprite.name);
-		Play.Wait (5);
+		Play.Wait (0.3f);
 		Assert.Equal ("Texture/01_b", picture.sprite.name);
 		for (int i = 0; i < 22; i++) {
 			story.NextPage ();
