@@ -52,7 +52,6 @@ namespace UnityEngine {
 			}
 			return null;
 		}
-		public static T FindObjectOfType<T> () where T : Object { return (T)FindObjectOfType (typeof(T)); }
 	}
 
 	public class GameObject : Object {
@@ -62,7 +61,6 @@ namespace UnityEngine {
 		public override string name { get { return objName; } set { objName = value; } }
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
-		public string tag = "Untagged";
 
 		public GameObject () : this ("New Game Object") { }
 		public GameObject (string name) : this (name, false) { }
@@ -133,21 +131,6 @@ namespace UnityEngine {
 			}
 			return list.ToArray ();
 		}
-		public T[] GetComponentsInChildren<T> () {
-			List<T> list = new List<T> ();
-			Collect (this, list);
-			return list.ToArray ();
-		}
-		static void Collect<T> (GameObject go, List<T> list) {
-			foreach (Component c in go.components) {
-				if (c is T) {
-					list.Add ((T)(object)c);
-				}
-			}
-			foreach (Transform t in go.transform.children) {
-				Collect (t.gameObject, list);
-			}
-		}
 		public T AddComponent<T> () where T : Component { return (T)AddComponent (typeof(T)); }
 		public Component AddComponent (Type type) {
 			Component c = (Component)Activator.CreateInstance (type);
@@ -159,11 +142,10 @@ namespace UnityEngine {
 			return c;
 		}
 
-		public void SendMessage (string methodName) { SendMessage (methodName, null, false); }
-		public void SendMessage (string methodName, object value) { SendMessage (methodName, value, true); }
-		internal void SendMessage (string methodName, object value, bool hasValue) {
+		public void SendMessage (string methodName) { SendMessage (methodName, null); }
+		public void SendMessage (string methodName, object value) {
 			foreach (Component c in components.ToArray ()) {
-				c.Call (methodName, value, hasValue);
+				c.Call (methodName, value);
 			}
 		}
 
@@ -196,7 +178,6 @@ namespace UnityEngine {
 			GameObject copy = new GameObject (name);
 			copy.active = active;
 			copy.fromView = fromView;
-			copy.tag = tag;
 			if (parent != null) {
 				copy.transform.SetParent (parent, false);
 			}
@@ -219,12 +200,10 @@ namespace UnityEngine {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } }
 		internal bool woken;
 
 		public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
 		public Component GetComponent (Type type) { return gameObject.GetComponent (type); }
-		public T[] GetComponentsInChildren<T> () { return gameObject.GetComponentsInChildren<T> (); }
 		public void SendMessage (string methodName) { gameObject.SendMessage (methodName); }
 		public void SendMessage (string methodName, object value) { gameObject.SendMessage (methodName, value); }
 
@@ -237,7 +216,7 @@ namespace UnityEngine {
 
 		// 名前でメソッドを呼ぶ (引数なし、または一つ)
 		static Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]> ();
-		internal bool Call (string methodName, object value, bool hasValue) {
+		internal bool Call (string methodName, object value) {
 			string key = GetType ().FullName + ":" + methodName;
 			MethodInfo[] found;
 			if (!methods.TryGetValue (key, out found)) {
@@ -280,11 +259,10 @@ namespace UnityEngine {
 				}
 				isEnabled = value;
 				if (gameObject.activeInHierarchy && woken) {
-					Call (value ? "OnEnable" : "OnDisable", null, false);
+					Call (value ? "OnEnable" : "OnDisable", null);
 				}
 			}
 		}
-		public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class WaitForSeconds {
@@ -294,9 +272,7 @@ namespace UnityEngine {
 
 	public class Coroutine {
 		internal IEnumerator routine;
-		internal string methodName;
 		internal float resumeAt;
-		internal bool done;
 	}
 
 	public class MonoBehaviour : Behaviour {
@@ -325,32 +301,27 @@ namespace UnityEngine {
 		internal override void Wake () {
 			if (!woken) {
 				woken = true;
-				Call ("Awake", null, false);
+				Call ("Awake", null);
 			}
 			if (enabled) {
-				Call ("OnEnable", null, false);
+				Call ("OnEnable", null);
 			}
 		}
 
-		public Coroutine StartCoroutine (IEnumerator routine) { return StartCoroutine (routine, null); }
 		public Coroutine StartCoroutine (string methodName) {
 			MethodInfo m = GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			return StartCoroutine ((IEnumerator)Invoke (m, new object[0]), methodName);
+			return StartCoroutine ((IEnumerator)Invoke (m, new object[0]));
 		}
-		Coroutine StartCoroutine (IEnumerator routine, string methodName) {
-			Coroutine c = new Coroutine { routine = routine, methodName = methodName };
+		public Coroutine StartCoroutine (IEnumerator routine) {
+			Coroutine c = new Coroutine { routine = routine };
 			coroutines.Add (c);
 			Step (c);
 			return c;
 		}
-		public void StopCoroutine (string methodName) { coroutines.RemoveAll (c => c.methodName == methodName); }
-		public void StopCoroutine (Coroutine c) { coroutines.Remove (c); }
-		public void StopAllCoroutines () { coroutines.Clear (); }
 
 		// 待ちが終わったコルーチンを進める
 		internal void Step (Coroutine c) {
 			if (!c.routine.MoveNext ()) {
-				c.done = true;
 				coroutines.Remove (c);
 				return;
 			}
@@ -364,16 +335,14 @@ namespace UnityEngine {
 				}
 			}
 		}
-
-		public static void print (object message) { Debug.Log (message); }
 	}
 
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		internal Transform parentT;
 		internal List<Transform> children = new List<Transform> ();
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
-		public Quaternion localRotation = Quaternion.identity;
+		public Quaternion localRotation;
 
 		internal virtual void CopyFrom (Transform t) {
 			localPosition = t.localPosition;
@@ -435,9 +404,6 @@ namespace UnityEngine {
 			}
 			set { localPosition = parentT == null ? value : parentT.InverseTransformPoint (value); }
 		}
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler (value); } }
-		public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler (value); } }
 		public Vector3 TransformPoint (Vector3 p) { return position + Vector3.Scale (lossyScale, p); }
 		public Vector3 InverseTransformPoint (Vector3 p) {
 			Vector3 s = lossyScale;
@@ -447,17 +413,12 @@ namespace UnityEngine {
 
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int index) { return children[index]; }
-		public IEnumerator GetEnumerator () { return children.ToArray ().GetEnumerator (); }
-		public int GetSiblingIndex () { return parentT == null ? Engine.roots.IndexOf (this) : parentT.children.IndexOf (this); }
 		public void SetSiblingIndex (int index) {
 			List<Transform> list = parentT == null ? Engine.roots : parentT.children;
 			list.Remove (this);
 			list.Insert (Math.Max (0, Math.Min (index, list.Count)), this);
 		}
-		public void SetAsLastSibling () { SetSiblingIndex (int.MaxValue); }
-		public void SetAsFirstSibling () { SetSiblingIndex (0); }
 
-		public Transform Find (string path) { return Find (path, true); }
 		public Transform FindChild (string path) { return Find (path, true); }
 		// ビューから作ったものの中では、無いパスは空の物として作る
 		internal Transform Find (string path, bool make) {
@@ -488,7 +449,6 @@ namespace UnityEngine {
 	public class RectTransform : Transform {
 		public Vector2 pivot = new Vector2 (0.5f, 0.5f);
 		public Vector2 sizeDelta = new Vector2 (100, 100);
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3 (value.x, value.y, localPosition.z); } }
 		internal override void CopyFrom (Transform t) {
 			base.CopyFrom (t);
 			RectTransform r = t as RectTransform;

@@ -183,7 +183,7 @@ namespace UnityEngine {
 			foreach (MonoBehaviour m in Behaviours ()) {
 				if (Runs (m)) {
 					try {
-						m.Call (method, arg, arg != null);
+						m.Call (method, arg);
 					} catch (Exception e) {
 						Report (e);
 					}
@@ -193,7 +193,7 @@ namespace UnityEngine {
 		internal static void Broadcast (GameObject go, string method) {
 			foreach (Component c in go.components.ToArray ()) {
 				if (c.woken) {
-					c.Call (method, null, false);
+					c.Call (method, null);
 				}
 			}
 			foreach (Transform t in go.transform.children.ToArray ()) {
@@ -204,7 +204,7 @@ namespace UnityEngine {
 		static bool Runs (MonoBehaviour m) { return !m.destroyed && m.enabled && m.gameObject.activeInHierarchy; }
 		static void Run (MonoBehaviour m, string method) {
 			try {
-				m.Call (method, null, false);
+				m.Call (method, null);
 			} catch (Exception e) {
 				Report (e);
 			}
@@ -262,7 +262,7 @@ namespace UnityEngine {
 				} else {
 					Component c = (Component)obj;
 					if (c.woken) {
-						c.Call ("OnDestroy", null, false);
+						c.Call ("OnDestroy", null);
 					}
 					c.destroyed = true;
 					c.gameObject.components.Remove (c);
@@ -281,7 +281,7 @@ namespace UnityEngine {
 			foreach (Component c in go.components.ToArray ()) {
 				if (c.woken && c is MonoBehaviour) {
 					try {
-						c.Call ("OnDestroy", null, false);
+						c.Call ("OnDestroy", null);
 					} catch (Exception e) {
 						Report (e);
 					}

@@ -26,8 +26,6 @@ namespace UnityEngine {
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this * (1 / m) : zero; } }
 		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
-		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
@@ -44,7 +42,6 @@ namespace UnityEngine {
 	public struct Quaternion {
 		// 回転は z 軸の角度だけ覚えておく (描画しないので計算には使わない)
 		public Vector3 eulerAngles;
-		public static Quaternion identity { get { return new Quaternion (); } }
 		public static Quaternion Euler (Vector3 e) { return new Quaternion { eulerAngles = e }; }
 		public static Quaternion Euler (float x, float y, float z) { return Euler (new Vector3 (x, y, z)); }
 	}
@@ -54,8 +51,6 @@ namespace UnityEngine {
 		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color (float r, float g, float b) : this (r, g, b, 1) { }
 		public static Color white { get { return new Color (1, 1, 1, 1); } }
-		public static Color black { get { return new Color (0, 0, 0, 1); } }
-		public static Color clear { get { return new Color (0, 0, 0, 0); } }
 		public static Color operator + (Color a, Color b) { return new Color (a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
 		public static Color operator - (Color a, Color b) { return new Color (a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
 		public static Color operator * (Color a, float d) { return new Color (a.r * d, a.g * d, a.b * d, a.a * d); }
@@ -72,8 +67,6 @@ namespace UnityEngine {
 		public static int Abs (int i) { return Math.Abs (i); }
 		public static float Floor (float f) { return (float)Math.Floor (f); }
 		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
-		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
-		public static int RoundToInt (float f) { return (int)Math.Round (f, MidpointRounding.ToEven); }
 		public static float Max (float a, float b) { return Math.Max (a, b); }
 		public static int Max (int a, int b) { return Math.Max (a, b); }
 		public static float Min (float a, float b) { return Math.Min (a, b); }
@@ -81,7 +74,6 @@ namespace UnityEngine {
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Sin (float f) { return (float)Math.Sin (f); }
-		public static float Cos (float f) { return (float)Math.Cos (f); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp (t, 0, 1); }
 	}
 
@@ -91,6 +83,5 @@ namespace UnityEngine {
 		public static void InitState (int seed) { rand = new System.Random (seed); }
 		public static int Range (int min, int max) { return max <= min ? min : rand.Next (min, max); }
 		public static float Range (float min, float max) { return min + (float)rand.NextDouble () * (max - min); }
-		public static float value { get { return (float)rand.NextDouble (); } }
 	}
 }

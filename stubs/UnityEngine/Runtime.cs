@@ -51,8 +51,6 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log (object message) { Console.WriteLine ("[log] " + message); }
-		public static void LogError (object message) { Console.Error.WriteLine ("[error] " + message); }
-		public static void LogWarning (object message) { Console.WriteLine ("[warning] " + message); }
 	}
 
 	// 端末に保存する値: 起動時にファイルから読み、ポーズ、終了、Save で書き戻す
@@ -103,8 +101,6 @@ namespace UnityEngine {
 		public static void SetInt (string key, int value) { values[key] = value; }
 		public static void SetFloat (string key, float value) { values[key] = value; }
 		public static void SetString (string key, string value) { values[key] = value ?? ""; }
-		public static bool HasKey (string key) { return values.ContainsKey (key); }
-		public static void DeleteAll () { values.Clear (); }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -260,8 +256,6 @@ namespace UnityEngine {
 	public struct RaycastHit {
 		public Collider collider;
 		public float distance;
-		public Vector3 point;
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics {
@@ -284,7 +278,7 @@ namespace UnityEngine {
 				float distance = Math.Max (0, c.z - half.z - ray.origin.z);
 				if (distance <= maxDistance && (!found || distance < hit.distance)) {
 					found = true;
-					hit = new RaycastHit { collider = box, distance = distance, point = new Vector3 (ray.origin.x, ray.origin.y, ray.origin.z + distance) };
+					hit = new RaycastHit { collider = box, distance = distance };
 				}
 			}
 			return found;
@@ -295,7 +289,6 @@ namespace UnityEngine {
 		public Sprite sprite;
 		public Color color = Color.white;
 		public bool enabled = true;
-		public int sortingOrder;
 	}
 
 	public class AudioSource : Behaviour {
