@@ -43,6 +43,7 @@ public class Conveyor : MonoBehaviour {
     private List<Baggage> dropList = new List<Baggage>();
     private GameObject baggagePrefab;
     private Transform uiMove;
+    private Image vesselImage;
     private int baggageNum = 0;
     // フリック判定用
     private bool touchFlag = false;
@@ -53,6 +54,7 @@ public class Conveyor : MonoBehaviour {
 
     void Start() {
         uiMove = this.transform.parent.parent.FindChild("UI_Move");
+        vesselImage = uiMove.FindChild("Vessel(Image)").GetComponent<Image>();
         baggagePrefab = (GameObject)Resources.Load("Prefab/Game/Baggage");
         // AreaのAD()の後の保存データを読み込む
         meter = PlayerPrefs.GetFloat("meter");
@@ -153,7 +155,7 @@ public class Conveyor : MonoBehaviour {
                 }
             }
         }
-        uiMove.FindChild("Vessel(Image)").GetComponent<Image>().sprite = ResourceSprite.Instance.vesselList[cageLevel];
+        vesselImage.sprite = ResourceSprite.Instance.vesselList[cageLevel];
         SetKing();
     }
     /// <summary>
