@@ -1187,7 +1187,7 @@ public class Area : MonoBehaviour {
                 if (this.speAnimBaggage || this.speAnimBaggage2) {
                     SetMode(Mode.pauseDetail);
                     isNext = true;
-                } else if (baggageAnimationList.Count == 0 && specialBaggageList.Count == 0) {
+                } else if (baggageAnimationList.Count == 0 && specialBaggageList.Count == 0 && mm.GetMode() != MainManager.Mode.epiStory) {
                     mm.SetMode(MainManager.Mode.epiStory);
                 }    
             }

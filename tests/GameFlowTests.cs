@@ -9,6 +9,17 @@ public class GameFlowTests {
 		return Play.Get<Car> ("Container/Game/UI_Move/Car/LeftCar").GetId () + "/" + Play.Get<Car> ("Container/Game/UI_Move/Car/RightCar").GetId ();
 	}
 
+	static int Stories () {
+		Transform container = Play.Find ("Container").transform;
+		int n = 0;
+		for (int i = 0; i < container.childCount; i++) {
+			if (container.GetChild (i).name == "Story") {
+				n++;
+			}
+		}
+		return n;
+	}
+
 	/// <summary>Taps a caged item and plays on until its page has opened.</summary>
 	static void Open (Baggage item) {
 		Play.Click ("Container/Game/UI_Move/" + item.name);
@@ -103,11 +114,21 @@ public class GameFlowTests {
 		Assert.Equal ("telopEnd", Sprite ("Container/Game/UI/Ready/Telop(Image)"));
 		Play.Wait (1.5f);
 		Assert.Equal (2200, Mm.money);
-		Play.Wait (2);
+		Play.Printed ();
+		Play.Wait (4);
 		Assert.Equal (MainManager.Mode.epiStory, Mm.GetMode ());
-		Assert.NotNull (Play.Find ("Container/Story"));
+		Assert.Equal (1, Stories ());
+		Assert.Equal (2, Play.Printed ().Split ("[sound] Sound/bgm_luminous").Length);
 		Assert.Null (Play.Find ("Container/Game"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("game0"));
+		// read to the share panel; its next, twice in the first round (share, then the review request)
+		StoryTests.ToShare ();
+		Mm.ShowAdvertisingInterstitial (7);
+		Mm.ShowAdvertisingInterstitial (7);
+		Play.Wait (1);
+		Assert.Equal (MainManager.Mode.proStory, Mm.GetMode ());
+		Assert.Equal (1, Stories ());
+		Assert.Equal ("第 2 章", Play.Get<Text> ("Container/Story/UI/Title/Chapter(Text)").text);
 		Assert.Empty (Engine.exceptions);
 	}
 

@@ -8,7 +8,7 @@ public class StoryTests {
 	static string plates;
 
 	// Reads the epilogue as a player taps: each tap ends the typing or turns the page, till the share panel.
-	static Story ToShare () {
+	internal static Story ToShare () {
 		Story story = Play.Get<Story> ("Container/Story");
 		GameObject share = Play.Find ("Container/Story/UI/Share");
 		plates = "";
