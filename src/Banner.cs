@@ -200,6 +200,10 @@ public class Banner : MonoBehaviour, IPointerDownHandler {
 
   // タップされたバナーの効果
   public void OnPointerDown(PointerEventData eventData){
+    // 開いているバナーだけ（一度タップしたバナーは消えるまで何もしない）
+    if(mode != Mode.fadein && mode != Mode.into){
+      return;
+    }
     MainManager mm = MainManager.Instance;
     Area area = Area.Instance;
     if(id == BANNER_1){

@@ -234,7 +234,11 @@ public class GameFlowTests {
 		for (int i = 0; i < 4; i++) {
 			Assert.Equal (timer[i], Sprite ("Container/Game/UI/FeverTime/Num" + i + "(Image)"));
 		}
-		Play.Wait (3);
+		// the tapped banner stays frozen on screen through the telop; a second tap changes nothing
+		Play.Wait (1);
+		Play.Click ("Container/Game/UI_Move/Banner");
+		Play.Wait (2);
+		Assert.DoesNotContain ("bgm_morningcoffe", Play.Printed ());
 		Assert.Equal (Area.Mode.play, area.GetMode ());
 		Assert.Equal (area.feverSpeed, Belt.GetSpeed ());
 		Assert.StartsWith ("piyotaFever", area.piyotaImage.sprite.name);
