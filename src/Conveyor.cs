@@ -46,7 +46,6 @@ public class Conveyor : MonoBehaviour {
     private Image vesselImage;
     private int baggageNum = 0;
     // フリック判定用
-    private bool touchFlag = false;
     private bool flickFlag = false;
     private Vector3 flickStartPos;
     private bool kingFever = false;
@@ -159,16 +158,14 @@ public class Conveyor : MonoBehaviour {
         SetKing();
     }
     /// <summary>
-    /// A downward flick that starts on the belt counts once per touch.
+    /// A downward flick that starts on the belt counts once per touch, from its TouchPhase.Began.
     /// </summary>
     private bool IsFlick() {
         if (Input.touchCount == 0) {
-            touchFlag = false;
             return false;
         }
         Vector3 pos = MainManager.Instance.mainCamera.ScreenToWorldPoint(Input.touches[0].position);
-        if (!touchFlag) {
-            touchFlag = true;
+        if (Input.touches[0].phase == TouchPhase.Began) {
             flickStartPos = pos;
             flickFlag = pos.x > -5f && pos.x < 5f && pos.y > -8f && pos.y < 8f;
             return false;

@@ -163,7 +163,12 @@ public class BeltTests {
 		// chapter 2's flicker is 0.167: one flick does not reach the top, so nothing holds it
 		Flick ();
 		Assert.True (Belt.GetSpeed () > 0.1f && Belt.GetSpeed () < 0.217f);
+		Play.Wait (0.5f);
+		Assert.Equal (0.05f, Belt.GetSpeed ());
+		// two flicks with no free frame between count twice
+		Engine.Drag (null, new Vector2 (540, 1300), new Vector2 (0, -300));
 		Flick ();
+		Assert.True (Belt.GetSpeed () > 0.217f);
 		Flick ();
 		Flick ();
 		Assert.Equal (Belt.GetSpeedMax (), Belt.GetSpeed ());
