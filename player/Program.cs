@@ -118,10 +118,18 @@ public static class Program {
 		StringBuilder sb = new StringBuilder (new string (' ', depth * 2) + go.name);
 		Vector2 p = Engine.ScreenPoint (go);
 		sb.AppendFormat (CultureInfo.InvariantCulture, " ({0:0},{1:0})", p.x, p.y);
+		string scale = t.localScale.x.ToString ("0.00", CultureInfo.InvariantCulture);
+		if (scale != "1.00") {
+			sb.Append (" scale=" + scale);
+		}
 		Text text = go.GetComponents<Text> ().FirstOrDefault ();
 		if (text != null && text.enabled) {
 			sb.Append (" text=\"" + text.text.Replace ("\n", "\\n") + "\"");
 			Alpha (sb, text.color);
+		}
+		InputField field = go.GetComponents<InputField> ().FirstOrDefault ();
+		if (field != null && field.enabled) {
+			sb.Append (" text=\"" + field.text.Replace ("\n", "\\n") + "\"");
 		}
 		Image image = go.GetComponents<Image> ().FirstOrDefault ();
 		if (image != null && image.enabled) {
