@@ -530,7 +530,7 @@ public class Area : MonoBehaviour {
         iTween.MoveTo(this.transform.parent.FindChild("UI/Tutorial/Cage").gameObject,iTween.Hash(
             "y",basePosY + 50f,
             "time",0.5f,
-            "easytype",iTween.EaseType.linear,
+            "easetype",iTween.EaseType.linear,
             "looptype",iTween.LoopType.pingPong
         ));
         this.transform.parent.FindChild("UI/Tutorial/Cage").gameObject.SetActive(false);
@@ -538,7 +538,7 @@ public class Area : MonoBehaviour {
         iTween.MoveTo(this.transform.parent.FindChild("UI/Tutorial/FlickYajirushi").gameObject,iTween.Hash(
             "y",basePosY - 300f,
             "time",1f,
-            "easytype",iTween.EaseType.linear,
+            "easetype",iTween.EaseType.linear,
             "looptype",iTween.LoopType.loop
         ));
         this.transform.parent.FindChild("UI/Tutorial/Flick").gameObject.SetActive(false);
@@ -547,7 +547,7 @@ public class Area : MonoBehaviour {
         iTween.MoveTo(this.transform.parent.FindChild("UI/Tutorial/Fever").gameObject,iTween.Hash(
             "y",basePosY + 50f,
             "time",0.5f,
-            "easytype",iTween.EaseType.linear,
+            "easetype",iTween.EaseType.linear,
             "looptype",iTween.LoopType.pingPong
         ));
         this.transform.parent.FindChild("UI/Tutorial/Fever").gameObject.SetActive(false);
@@ -555,7 +555,7 @@ public class Area : MonoBehaviour {
         iTween.MoveTo(this.transform.parent.FindChild("UI/Tutorial/Remodel").gameObject,iTween.Hash(
             "y",basePosY + 50f,
             "time",0.5f,
-            "easytype",iTween.EaseType.linear,
+            "easetype",iTween.EaseType.linear,
             "looptype",iTween.LoopType.pingPong
         ));
         this.transform.parent.FindChild("UI/Tutorial/Remodel").gameObject.SetActive(false);
@@ -947,24 +947,23 @@ public class Area : MonoBehaviour {
                     // 買えるポップアップのやつ
                     // モーター
                     buyMotorLevelFlag = false;
-                    // A level-up mark shows when money is strictly greater than the price. The buy
-                    // buttons accept equal money.
+                    // A level-up mark shows when money reaches the price, as the buy buttons allow.
                     if (conveyor.motorLevel < SettingData.motorLevelNeedMoneyList.Length) {
-                        if (mm.money > SettingData.motorLevelNeedMoneyList[conveyor.motorLevel]) {
+                        if (mm.money >= SettingData.motorLevelNeedMoneyList[conveyor.motorLevel]) {
                             buyMotorLevelFlag = true;
                         }
                     }
                     // オイル
                     buyOilLevelFlag = false;
                     if (conveyor.oilLevel < SettingData.oilLevelNeedMoneyList.Length) {
-                        if (mm.money > SettingData.oilLevelNeedMoneyList[conveyor.oilLevel]) {
+                        if (mm.money >= SettingData.oilLevelNeedMoneyList[conveyor.oilLevel]) {
                             buyOilLevelFlag = true;
                         }
                     }
                     // ケージ
                     buyCageLevelFlag = false;
                     if (conveyor.cageLevel < SettingData.cageLevelNeedMoneyList.Length) {
-                        if (mm.money > SettingData.cageLevelNeedMoneyList[conveyor.cageLevel]) {
+                        if (mm.money >= SettingData.cageLevelNeedMoneyList[conveyor.cageLevel]) {
                             buyCageLevelFlag = true;
                         }
                     }
@@ -1573,7 +1572,7 @@ public class Area : MonoBehaviour {
             // Without a held item, a swipe sweeps points every 0.1 world units along the move
             // inside the cage area (x -5..5, y -16..-8). Each item it hits is pulled out.
             Vector3 start = mm.mainCamera.ScreenToWorldPoint(befScreenPosition);
-            int maxCount = Mathf.FloorToInt(move.magnitude) * 10;
+            int maxCount = Mathf.FloorToInt(move.magnitude * 10);
             for (int i = 0; i < maxCount + 1; i++) {
                 start += move.normalized * 0.1f;
                 if (start.x > -5f && start.x < 5f && start.y > -16f && start.y < -8f) {
@@ -2036,6 +2035,8 @@ public class Area : MonoBehaviour {
     private void OnCompleteVessel() {
         // 一杯で止まっている時だけ
         if (conveyor.GetDropCount() < conveyor.GetDropCountMax()) {
+            iTween.Stop(vesselObj);
+            vesselObj.transform.localScale = Vector3.one;
             pingNum = 0;
             return;
         }
@@ -2058,7 +2059,7 @@ public class Area : MonoBehaviour {
                             "x",1.1f,
                             "y",1.1f,
                             "time",0.2f,
-                            "looptype",(iTween.LoopType)3,
+                            "looptype",iTween.LoopType.pingPong,
                             "oncomplete","OnCompleteVessel",
                             "oncompletetarget",this.gameObject
                         ));

@@ -78,12 +78,11 @@ public class Collection : MonoBehaviour
 		// = 680.
 		goods.transform.FindChild("Content").GetComponent<RectTransform>().sizeDelta = new Vector2(1080, 240 + 220 * Mathf.Floor((SettingData.collectionGoodsList.Length - 1) / 5));
 
-		// Only "item" keys count here, while grid tiles and details also treat "item_money" as
-		// owned, so the percentage can be lower than the visible collection.
+		// An item counts as owned by its "item" or its "item_money" key, as on the grid tiles and details.
 		int haveNum = 0;
 		for (int i = 0; i < SettingData.collectionGoodsList.Length; i++)
 		{
-			if (PlayerPrefs.GetInt("item" + i) > 0)
+			if (PlayerPrefs.GetInt("item" + i) > 0 || PlayerPrefs.GetInt("item_money" + i) > 0)
 			{
 				haveNum += 1;
 			}

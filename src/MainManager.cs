@@ -264,10 +264,10 @@ public class MainManager : MonoBehaviour {
 		GameBillingManager.init ();
 
         //ニュース取得
-        string url = MAIN_DATA_URL + "?chapter=" + chapter + "?OS=" + SystemInfo.operatingSystem.Replace (" ", "*") + "?device=" + SystemInfo.deviceModel.Replace (" ", "*");
+        string url = MAIN_DATA_URL + "?chapter=" + chapter + "&OS=" + SystemInfo.operatingSystem.Replace (" ", "*") + "&device=" + SystemInfo.deviceModel.Replace (" ", "*");
 
         // The request is started here and www is public, so the result is read elsewhere. The
-        // parameters are joined with "?" and spaces become "*".
+        // parameters are joined with "&" and spaces become "*".
         www = new WWW (url);
 
         isDeviceAdvertiseInterstitial = IsDeviceAdvertiseInterstitial();

@@ -789,7 +789,7 @@ public class SettingData
                     2,
                     new Hashtable
                     {
-                        {"money", 1650},
+                        {"money", 2200},
                         {"probability", 25},
                     }
                 },

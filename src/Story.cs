@@ -951,7 +951,7 @@ public class Story : MonoBehaviour {
 		iTween.MoveTo(tutorialFlickGo, iTween.Hash(
 			"y", pos.y - 70,
 			"time", 1.0f,
-			"easytype", iTween.EaseType.linear,
+			"easetype", iTween.EaseType.linear,
 			"looptype", iTween.LoopType.loop
 		));
 	}
@@ -966,7 +966,7 @@ public class Story : MonoBehaviour {
 		iTween.MoveTo(tutorialFlickGoBaggageLeft, iTween.Hash(
 			"x", pos.x - 50,
 			"time", 1.0f,
-			"easytype", iTween.EaseType.linear,
+			"easetype", iTween.EaseType.linear,
 			"looptype", iTween.LoopType.loop
 		));
 		GameObject tutorialFlickGoLuggageRight = tutorial.transform.FindChild("FlickBaggageRight(Image)").gameObject;
@@ -977,7 +977,7 @@ public class Story : MonoBehaviour {
 		iTween.MoveTo(tutorialFlickGoLuggageRight, iTween.Hash(
 			"x", pos.x + 50,
 			"time", 1.0f,
-			"easytype", iTween.EaseType.linear,
+			"easetype", iTween.EaseType.linear,
 			"looptype", iTween.LoopType.loop
 		));
 	}
@@ -991,7 +991,7 @@ public class Story : MonoBehaviour {
 		iTween.MoveTo(tutorialFlickGoLuggageLeft, iTween.Hash(
 			"y", pos.y - 70,
 			"time", 1.0f,
-			"easytype", iTween.EaseType.linear,
+			"easetype", iTween.EaseType.linear,
 			"looptype", iTween.LoopType.loop
 		));
 		GameObject tutorialFlickGoLuggageRight = tutorial.transform.FindChild("FlickBaggageRight(Image)").gameObject;
@@ -1003,7 +1003,7 @@ public class Story : MonoBehaviour {
 		iTween.MoveTo(tutorialFlickGoLuggageRight, iTween.Hash(
 			"y", pos.y - 70,
 			"time", 1.0f,
-			"easytype", iTween.EaseType.linear,
+			"easetype", iTween.EaseType.linear,
 			"looptype", iTween.LoopType.loop
 		));
 	}

@@ -190,17 +190,16 @@ public class TestDebug : MonoBehaviour {
 			}
 		} 
 
-		// Unlike the fields above, these parses are not wrapped, so an empty or non-numeric hero
-		// field throws and the story reset and debugNum steps below never run.
+		// As with the fields above, an empty or non-numeric hero field is skipped.
 		InputField heroInput = GameObject.Find ("heroSubjugation(InputField)").GetComponent<InputField> ();
-		int hero = int.Parse (heroInput.text); 
-		if (hero != PlayerPrefs.GetInt ("heroSubjugation")) {
+		int hero;
+		if (int.TryParse (heroInput.text, out hero) && hero != PlayerPrefs.GetInt ("heroSubjugation")) {
 			PlayerPrefs.SetInt("heroSubjugation", hero);
 			resetRoundFlag = true;
 		}
 		InputField heroineInput = GameObject.Find ("heroineSubjugation(InputField)").GetComponent<InputField> ();
-		int heroine = int.Parse (heroineInput.text); 
-		if (heroine != PlayerPrefs.GetInt ("heroineSubjugation")) {
+		int heroine;
+		if (int.TryParse (heroineInput.text, out heroine) && heroine != PlayerPrefs.GetInt ("heroineSubjugation")) {
 			PlayerPrefs.SetInt("heroineSubjugation", heroine);
 			resetRoundFlag = true;
 		}

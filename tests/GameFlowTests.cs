@@ -156,11 +156,11 @@ public class GameFlowTests {
 	}
 
 	[Fact]
-	public void BuyingNeedsThePriceMarksNeedMoreAndMotorAndOilSetSpeedsAndHold () {
+	public void BuyingNeedsThePriceMarksShowAtThePriceAndMotorAndOilSetSpeedsAndHold () {
 		Area area = Game ("money", 10000);
 		area.BuyPopupMotor ();
 		Play.Wait (0.1f);
-		Assert.False (Play.Get<Image> ("Container/Game/UI/Powerup/Oil/LevelUp").enabled);
+		Assert.True (Play.Get<Image> ("Container/Game/UI/Powerup/Oil/LevelUp").enabled);
 		area.BuyPopupOil ();
 		area.BuyPopupCage ();
 		Assert.Equal (0, Mm.money);

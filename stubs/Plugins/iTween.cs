@@ -2,7 +2,8 @@
 // turn), ScaleTo (scale, x, y, z) and ValueTo (from, to), each a component on the tweened object that
 // plays by Time.deltaTime with time, delay, easetype and looptype, and sends its onstart, onupdate and
 // oncomplete callbacks by name (SendMessage) to their ...target, else the tweened object, with their
-// ...params. Stop, Pause and Resume as iTween's. A destroyed object ends its tweens.
+// ...params. Stop, Pause and Resume as iTween's. A destroyed object ends its tweens. A new move or
+// scale ends a running one of its kind on the object, or is dropped when their arguments are the same.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -141,6 +142,10 @@ public class iTween : MonoBehaviour {
 			running = true;
 			Send ("onstart", null);
 			if (!begun) {
+				if (type != "value" && Conflicts ()) {
+					End (this);
+					return;
+				}
 				begun = true;
 				Begin ();
 			}
@@ -163,6 +168,34 @@ public class iTween : MonoBehaviour {
 			End (this);
 		}
 		Send ("oncomplete", null);
+	}
+
+	// As iTween: when a move or scale starts on an object that already runs one, the older ends, or, when
+	// the two were given the same arguments, the new one is dropped.
+	bool Conflicts () {
+		foreach (iTween t in tweens.ToArray ()) {
+			if (t == null || t == this || !t.begun || t.type != type || !ReferenceEquals (t.gameObject, gameObject)) {
+				continue;
+			}
+			if (SameArgs (t.args)) {
+				return true;
+			}
+			End (t);
+		}
+		return false;
+	}
+	bool SameArgs (Hashtable other) {
+		if (other.Count != args.Count) {
+			return false;
+		}
+		foreach (DictionaryEntry e in args) {
+			object a = e.Value, b = other[e.Key];
+			bool numbers = (a is int || a is float || a is double) && (b is int || b is float || b is double);
+			if (!other.Contains (e.Key) || !(numbers ? Convert.ToSingle (a) == Convert.ToSingle (b) : Equals (a, b))) {
+				return false;
+			}
+		}
+		return true;
 	}
 
 	void Apply (float p) {
