@@ -261,7 +261,7 @@ public class Area : MonoBehaviour {
 		get {
 			// nullなら探してinstanceに取得する
 			if ((instance == null)) {
-				instance = (Area)UnityEngine.GameObject.Find("Area").GetComponent<Area>();
+				instance = UnityEngine.GameObject.Find("Area").GetComponent<Area>();
 			}
 
 			return instance;
@@ -851,7 +851,7 @@ public class Area : MonoBehaviour {
                         Baggage baggage = null;
                         if (lastBaggageFlag) {
                             // クリア用のアイテム
-                            int id = int.Parse(((Hashtable)SettingData.chapterDataList[mm.chapter])["clearItemId"].ToString());
+                            int id = int.Parse(SettingData.chapterDataList[mm.chapter]["clearItemId"].ToString());
                             baggage = conveyor.MoveBaggage(30,1,id);
                             endBaggageFlag = true;
                         } else {

@@ -102,8 +102,7 @@ public class Baggage : MonoBehaviour {
       }
     }else if(id == ID_BOOK){
       // For books sId is a direct index into the current chapter's list, not a lookup by id.
-      Hashtable[] ht = SettingData.collectionBooksList[MainManager.Instance.chapter];
-      special = ht[sId];
+      special = SettingData.collectionBooksList[MainManager.Instance.chapter][sId];
     }
   }
   public void ResetSpecial(){

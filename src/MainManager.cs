@@ -735,7 +735,7 @@ public class MainManager : MonoBehaviour {
 						//ゲームモードのポーズ
 						isFade = true;
 						area.SetMode(Area.Mode.pause);
-					} else if (((TimeSpan)(DateTime.Now - keepScreenTime)).TotalSeconds >= KEEP_MAX_SCREEN_TIME) {
+					} else if ((DateTime.Now - keepScreenTime).TotalSeconds >= KEEP_MAX_SCREEN_TIME) {
 						//ゲームモードのポーズ以外で、表示から5分以上だったら広告
 						isFade = true;
 					}
@@ -743,7 +743,7 @@ public class MainManager : MonoBehaviour {
 				case Mode.collection:
 				case Mode.setting:
 				case Mode.shop:
-					if (((TimeSpan)(DateTime.Now - keepScreenTime)).TotalSeconds >= KEEP_MAX_SCREEN_TIME) {
+					if ((DateTime.Now - keepScreenTime).TotalSeconds >= KEEP_MAX_SCREEN_TIME) {
 						//ゲームモードのポーズ以外で、表示から5分以上だったら広告
 						isFade = true;
 					}
@@ -1195,14 +1195,12 @@ public class MainManager : MonoBehaviour {
 		} else if (interstitial_place == MainManager.INTERSTITIAL_PLACE_COLLECTION_DETAIL) {
 			//yタウンページグッズ詳細画面
 			if (collection != null) {
-				Collection collectionCompornent = collection.GetComponent<Collection>();
-				collectionCompornent.CloseDetailGoods();
+				collection.GetComponent<Collection>().CloseDetailGoods();
 			}
 		} else if (interstitial_place == MainManager.INTERSTITIAL_PLACE_COLLECTION_DETAIL_BOOK) {
 			//yタウンページ詳細画面
 			if (collection != null) {
-				Collection collectionCompornent = collection.GetComponent<Collection>();
-				collectionCompornent.CloseDetailBook();
+				collection.GetComponent<Collection>().CloseDetailBook();
 			}
 		} else if (interstitial_place == MainManager.INTERSTITIAL_PLACE_COLLECTION_STORY) {
 			//yタウンページストーリー画面
@@ -1288,8 +1286,7 @@ public class MainManager : MonoBehaviour {
 	public void StartAdvertisingMovie () {
 		AdstirVideoReward.SetMediaUserID("Please Set Unique User Identifier");
 
-		int spotId = ADSTIR_MOVIE_SPOT_NO;
-		AdstirVideoReward.Init(ADSTIR_MOVIE_MEDIA_ID, new int[] { spotId });
+		AdstirVideoReward.Init(ADSTIR_MOVIE_MEDIA_ID, new int[] { ADSTIR_MOVIE_SPOT_NO });
 		AdstirVideoReward.OnLoad = OnLoadMovie;
 		AdstirVideoReward.OnFailToLoad = OnFailToLoadMovie;
 		AdstirVideoReward.OnStart = OnStartMovie;
