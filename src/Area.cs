@@ -708,7 +708,7 @@ public class Area : MonoBehaviour {
                     for (int i = 0; i < conveyor.GetDropList().Count; i++) {
                         Baggage baggage = conveyor.GetDropList()[i];
                         if (baggage != null) {
-                            if (baggage.toDropAnim != 2) {
+                            if (baggage.toDropAnim != Baggage.STATE_DROP) {
                                 continue;
                             }
 			                if(baggage.GetSpecial() != null) {
@@ -790,7 +790,7 @@ public class Area : MonoBehaviour {
 				                // 7 marks an item auto-sorted at a fever or end sweep. Press,
 				                // Swipe and later sweeps only act on state 2 (resting in the cage)
 				                // or state 1 (on the belt).
-				                baggage.toDropAnim = 7;
+				                baggage.toDropAnim = Baggage.STATE_TO_LEAVE_FROM_FEVER;
 			                }
                         }
                     }
@@ -852,7 +852,7 @@ public class Area : MonoBehaviour {
                         if (lastBaggageFlag) {
                             // クリア用のアイテム
                             int id = int.Parse(SettingData.chapterDataList[mm.chapter]["clearItemId"].ToString());
-                            baggage = conveyor.MoveBaggage(30,1,id);
+                            baggage = conveyor.MoveBaggage(Baggage.ID_TREASURE,1,id);
                             endBaggageFlag = true;
                         } else {
                             // 次に作られるアイテムが本だったら
@@ -869,7 +869,7 @@ public class Area : MonoBehaviour {
                                 }
                             }
                             if (isBook) {
-                                baggage = conveyor.MoveBaggage(31,1,nextBookAppearNum);
+                                baggage = conveyor.MoveBaggage(Baggage.ID_BOOK,1,nextBookAppearNum);
                                 nextBookAppearNum++;
                                 if (nextBookAppearNum == bookNumList.Count) {
                                     nextBookAppearNum = -1;
@@ -885,13 +885,13 @@ public class Area : MonoBehaviour {
                                             // 該当アイテムある時
                                             int specialId = GetConditionsSpecialId();
                                             if (specialId != -1) {
-                                                baggage = conveyor.MoveBaggage(30,1,specialId);
+                                                baggage = conveyor.MoveBaggage(Baggage.ID_TREASURE,1,specialId);
                                                 itemStageInList[specialId] = true;
                                                 // なかったら
                                             } else {
                                                 // その他のアイテム
                                                 int otherId = GetConditionsOtherSpecialId();
-                                                baggage = conveyor.MoveBaggage(30,1,otherId);
+                                                baggage = conveyor.MoveBaggage(Baggage.ID_TREASURE,1,otherId);
                                                 itemStageInList[otherId] = true;
                                             }
                                         } else {
@@ -904,12 +904,12 @@ public class Area : MonoBehaviour {
                                         // item.
                                         int specialId = GetConditionsSpecialId();
                                         if (specialId != -1) {
-                                            baggage = conveyor.MoveBaggage(30,1,specialId);
+                                            baggage = conveyor.MoveBaggage(Baggage.ID_TREASURE,1,specialId);
                                             itemStageInList[specialId] = true;
                                         } else if (UnityEngine.Random.Range(0,1000) < specialPer * 10) {
                                             // その他のアイテム
                                             int otherId = GetConditionsOtherSpecialId();
-                                            baggage = conveyor.MoveBaggage(30,1,otherId);
+                                            baggage = conveyor.MoveBaggage(Baggage.ID_TREASURE,1,otherId);
                                             itemStageInList[otherId] = true;
                                         } else {
                                             SetBaggageDataList();
@@ -1017,10 +1017,10 @@ public class Area : MonoBehaviour {
                     speAnimBaggage.transform.SetParent(this.transform.parent.FindChild("UI_Move/DropUp"));
                     speAnimBaggage.transform.SetSiblingIndex(100);
                     if (spriteRenderer.color.a <= 0f) {
-                        if (speAnimBaggage.GetId() == 30) {
+                        if (speAnimBaggage.GetId() == Baggage.ID_TREASURE) {
                             int index = int.Parse(speAnimBaggage.GetSpecial()["id"].ToString());
                             SetDetail(index);
-                        } else if (speAnimBaggage.GetId() == 31) {
+                        } else if (speAnimBaggage.GetId() == Baggage.ID_BOOK) {
                             int index = int.Parse(speAnimBaggage.GetSpecial()["id"].ToString());
                             SetDetailBook(index);
                         }
@@ -1042,10 +1042,10 @@ public class Area : MonoBehaviour {
                     speAnimBaggage2.transform.SetParent(this.transform.parent.FindChild("UI_Move/DropUp"));
                     speAnimBaggage2.transform.SetSiblingIndex(100);
                     if (image.color.a <= 0f) {
-                        if (speAnimBaggage2.GetId() == 30) {
+                        if (speAnimBaggage2.GetId() == Baggage.ID_TREASURE) {
                             int index = int.Parse(speAnimBaggage2.GetSpecial()["id"].ToString());
                             SetDetail(index);
-                        } else if (speAnimBaggage2.GetId() == 31) {
+                        } else if (speAnimBaggage2.GetId() == Baggage.ID_BOOK) {
                             int index = int.Parse(speAnimBaggage2.GetSpecial()["id"].ToString());
                             SetDetailBook(index);
                         }
@@ -1094,7 +1094,7 @@ public class Area : MonoBehaviour {
                     for (int i = 0; i < conveyor.GetDropList().Count; i++) {
                         Baggage baggage = conveyor.GetDropList()[i];
                         if (baggage != null) {
-                            if (baggage.toDropAnim != 2) {
+                            if (baggage.toDropAnim != Baggage.STATE_DROP) {
                                 continue;
                             }
                             if(baggage.GetSpecial() != null) {
@@ -1166,7 +1166,7 @@ public class Area : MonoBehaviour {
                                     "time",0.2f,
                                     "delay",0.2f
                                 ));
-                                baggage.toDropAnim = 7;
+                                baggage.toDropAnim = Baggage.STATE_TO_LEAVE_FROM_FEVER;
                             }
                         }
                     }
@@ -1416,7 +1416,7 @@ public class Area : MonoBehaviour {
         if (bringBaggage) {
             // Only an item still on the belt (toDropAnim == 1) can be flung. Items already flying
             // or resting are ignored.
-            if (bringBaggage.toDropAnim != 1) {
+            if (bringBaggage.toDropAnim != Baggage.STATE_MOVE) {
                 return;
             }
             bool isFling = false;
@@ -1431,7 +1431,7 @@ public class Area : MonoBehaviour {
                 leftCarFling = false;
                 // If the right cart takes anything (id 52), a right fling succeeds only when the
                 // left cart would reject the item.
-                if (rightCar.GetId() == 52) {
+                if (rightCar.GetId() == Baggage.ID_OTHER) {
                     success = !IsSorting(leftCar,bringBaggage);
                 } else {
                     // Otherwise the fling succeeds if the chosen cart matches. It also succeeds if
@@ -1439,7 +1439,7 @@ public class Area : MonoBehaviour {
                     // neither cart takes is never a miss.
                     success = IsSorting(rightCar,bringBaggage);
                     if (!success) {
-                        if (leftCar.GetId() != 52) {
+                        if (leftCar.GetId() != Baggage.ID_OTHER) {
                             if (!IsSorting(leftCar,bringBaggage)) {
                                 success = true;
                             }
@@ -1449,12 +1449,12 @@ public class Area : MonoBehaviour {
             } else if (move.x < -0.2f) {
                 isFling = true;
                 leftCarFling = true;
-                if (leftCar.GetId() == 52) {
+                if (leftCar.GetId() == Baggage.ID_OTHER) {
                     success = !IsSorting(rightCar,bringBaggage);
                 } else {
                     success = IsSorting(leftCar,bringBaggage);
                     if (!success) {
-                        if (rightCar.GetId() != 52) {
+                        if (rightCar.GetId() != Baggage.ID_OTHER) {
                             if (!IsSorting(rightCar,bringBaggage)) {
                                 success = true;
                             }
@@ -1531,7 +1531,7 @@ public class Area : MonoBehaviour {
                 ));
                 Vector3[] jumpList = new Vector3[3];
                 jumpList[0] = new Vector3(JUMP0_POS_X * minusPos, JUMP0_POS_Y);
-                jumpList[1] = new Vector3(JUMP1_POS_X * minusPos,-300f);
+                jumpList[1] = new Vector3(JUMP1_POS_X * minusPos,JUMP1_POS_Y);
                 jumpList[2] = new Vector3(JUMP2_POS_X * minusPos, JUMP2_POS_Y);
                 iTween.MoveTo(bringBaggage.gameObject,iTween.Hash(
                     "path",jumpList,
@@ -1558,7 +1558,7 @@ public class Area : MonoBehaviour {
                     "time",0.3f,
                     "delay",0.2f
                 ));
-                bringBaggage.toDropAnim = 5;
+                bringBaggage.toDropAnim = Baggage.STATE_TO_LEAVE_FROM_MOVE;
                 // Fever items leave the fever count when flung, so the normal cars can come back.
                 if (bringBaggage.fever) {
                     bringBaggage.fever = false;
@@ -1581,7 +1581,7 @@ public class Area : MonoBehaviour {
                         Baggage baggage = hitInfo.collider.GetComponent<Baggage>();
                         // The first item found that is not resting in the cage ends the whole
                         // sweep at once.
-                        if (baggage.toDropAnim != 2) {
+                        if (baggage.toDropAnim != Baggage.STATE_DROP) {
                             return;
                         }
 			            if (baggage.GetSpecial() != null) {
@@ -1632,7 +1632,7 @@ public class Area : MonoBehaviour {
                             ));
                             Vector3[] jumpList = new Vector3[3];
                             jumpList[0] = new Vector3(JUMP0_POS_X * minusPos,JUMP0_POS_Y);
-                            jumpList[1] = new Vector3(JUMP1_POS_X * minusPos,-300f);
+                            jumpList[1] = new Vector3(JUMP1_POS_X * minusPos,JUMP1_POS_Y);
                             jumpList[2] = new Vector3(JUMP2_POS_X * minusPos,JUMP2_POS_Y);
                             iTween.MoveTo(baggage.gameObject,iTween.Hash(
                                 "path",jumpList,
@@ -1675,7 +1675,7 @@ public class Area : MonoBehaviour {
                                 "oncompletetarget",this.gameObject,
                                 "oncompleteparams",baggage.gameObject
                             ));
-                            baggage.toDropAnim = 6;
+                            baggage.toDropAnim = Baggage.STATE_TO_LEAVE_FROM_DROP;
                             SoundManager.Instance.PlaySE(SoundManager.se.SE_EXTRACT);
                         }
                     }
@@ -1715,12 +1715,12 @@ public class Area : MonoBehaviour {
             eff.SetMode(Eff.Mode.ok);
             SoundManager.Instance.PlaySE(SoundManager.se.SE_SORTING_SUCCESS);
             switch (baggage.GetColor()) {
-            case 1:
+            case Baggage.COLOR_RED:
                 // The id is used as an index into the 17-entry kill lists, so ids of coloured
                 // items must be below 17.
                 monsterFireSubjugationList[baggage.GetId()]++;
                 break;
-            case 2:
+            case Baggage.COLOR_BLUE:
                 monsterWaterSubjugationList[baggage.GetId()]++;
                 break;
             }
@@ -1768,29 +1768,29 @@ public class Area : MonoBehaviour {
     /// </summary>
     public bool IsSorting (Car car, Baggage baggage) {
         switch (car.GetId()) {
-        case 50:
-            return baggage.GetColor() == 1;
-        case 51:
-            return baggage.GetColor() == 2;
-        case 52:
+        case Baggage.ID_MONSTER_FIRE:
+            return baggage.GetColor() == Baggage.COLOR_RED;
+        case Baggage.ID_MONSTER_WATER:
+            return baggage.GetColor() == Baggage.COLOR_BLUE;
+        case Baggage.ID_OTHER:
             return true;
         }
         switch (car.GetColor()) {
-        case 0:
+        case Baggage.COLOR_BLACK:
             break;
-        case 1:
-        case 2:
+        case Baggage.COLOR_RED:
+        case Baggage.COLOR_BLUE:
             if (car.GetColor() != baggage.GetColor()) {
                 return false;
             }
             break;
         }
         switch (car.GetId()) {
-        case 0:
-            return baggage.GetId() == 0;
-        case 1:
-            return baggage.GetId() == 1;
-        case 2:
+        case Baggage.ID_MONSTER_0:
+            return baggage.GetId() == Baggage.ID_MONSTER_0;
+        case Baggage.ID_MONSTER_1:
+            return baggage.GetId() == Baggage.ID_MONSTER_1;
+        case Baggage.ID_MONSTER_2:
             return baggage.GetId() == 2;
         }
         // ありえない
@@ -1918,12 +1918,12 @@ public class Area : MonoBehaviour {
     public void SetBaggageDataList() {
         int id = 0;
         // 色
-        int cageLevel = UnityEngine.Random.Range(0, 2) == 0 ? 1 : 2;
+        int cageLevel = UnityEngine.Random.Range(0, 2) == 0 ? Baggage.COLOR_RED : Baggage.COLOR_BLUE;
         if (separateId == SEPARATE_NORMAL_ID) {
             List<int> idList = new List<int>(SettingData.chapterBaggageIdList[mm.chapter].Keys);
             List<Hashtable> idDataList = new List<Hashtable>(SettingData.chapterBaggageIdList[mm.chapter].Values);
-            idList.Remove(30);
-            idList.Remove(31);
+            idList.Remove(Baggage.ID_TREASURE);
+            idList.Remove(Baggage.ID_BOOK);
             int num = 0;
             // Ids are used as indexes into the value list, so the chapter's ids must match their
             // positions in the table.
@@ -1949,13 +1949,13 @@ public class Area : MonoBehaviour {
         } else if (separateId == SEPARATE_FEVER_OTHER_ID) {
             List<int> idList = new List<int>(SettingData.chapterBaggageIdList[mm.chapter].Keys);
             List<Hashtable> idDataList = new List<Hashtable>(SettingData.chapterBaggageIdList[mm.chapter].Values);
-            idList.Remove(30);
-            idList.Remove(31);
+            idList.Remove(Baggage.ID_TREASURE);
+            idList.Remove(Baggage.ID_BOOK);
             // Zero-probability ids are dropped. The non-52 car's id is added last, so picking that
             // last entry also takes that car's colour and makes a match possible.
             idList.RemoveAll(key =>int.Parse(idDataList[key]["probability"].ToString()) == 0);
             int colorInt;
-            if (leftCar.GetId() == 52) {
+            if (leftCar.GetId() == Baggage.ID_OTHER) {
                 idList.Add(rightCar.GetId());
                 colorInt = rightCar.GetColor();
             } else {
@@ -2075,33 +2075,33 @@ public class Area : MonoBehaviour {
         if (feverCarFlag) {
             List<int> idList = new List<int>(SettingData.chapterBaggageIdList[mm.chapter].Keys);
             List<Hashtable> idDataList = new List<Hashtable>(SettingData.chapterBaggageIdList[mm.chapter].Values);
-            idList.Remove(30);
-            idList.Remove(31);
+            idList.Remove(Baggage.ID_TREASURE);
+            idList.Remove(Baggage.ID_BOOK);
             idList.RemoveAll(id =>int.Parse(idDataList[id]["probability"].ToString()) == 0);
             if(UnityEngine.Random.Range(0,3) == 0) {
                 int index  = UnityEngine.Random.Range(0, idList.Count);
-                int colorInt = UnityEngine.Random.Range(0, 2) == 0 ? 1 : 2;
+                int colorInt = UnityEngine.Random.Range(0, 2) == 0 ? Baggage.COLOR_RED : Baggage.COLOR_BLUE;
                 if(UnityEngine.Random.Range(0,2) == 0) {
                     leftCar.Set(idList[index],colorInt);
-                    rightCar.Set(52,0);
+                    rightCar.Set(Baggage.ID_OTHER,Baggage.COLOR_BLACK);
                 } else {
-                    leftCar.Set(52,0);
+                    leftCar.Set(Baggage.ID_OTHER,Baggage.COLOR_BLACK);
                     rightCar.Set(idList[index],colorInt);
                 }
                 separateId = SEPARATE_FEVER_OTHER_ID;
             } else {
                 int index  = UnityEngine.Random.Range(0, idList.Count);
-                leftCar.Set(idList[index],0);
+                leftCar.Set(idList[index],Baggage.COLOR_BLACK);
                 // The first pick is removed so the two fever cars never share an id.
                 idList.RemoveAt(index);
                 index  = UnityEngine.Random.Range(0, idList.Count);
-                rightCar.Set(idList[index],0);
+                rightCar.Set(idList[index],Baggage.COLOR_BLACK);
                 idList.RemoveAt(index);
                 separateId = SEPARATE_FEVER_ID;
             }
         } else {
-            leftCar.Set(50,0);
-            rightCar.Set(51,0);
+            leftCar.Set(Baggage.ID_MONSTER_FIRE,Baggage.COLOR_BLACK);
+            rightCar.Set(Baggage.ID_MONSTER_WATER,Baggage.COLOR_BLACK);
             separateId = SEPARATE_NORMAL_ID;
         }
     }
@@ -2110,7 +2110,7 @@ public class Area : MonoBehaviour {
     /// sum to 0.
     /// </summary>
     private void SetFeverSpeed() {
-        feverSpeed = 0.5f;
+        feverSpeed = SettingData.FEVER_SPEED_LOW;
         List<float> speedList = new List<float>(SettingData.chapterFeverSpeedList[mm.chapter].Keys);
         List<int> probabilityList = new List<int>(SettingData.chapterFeverSpeedList[mm.chapter].Values);
         int num = 0;
@@ -2126,13 +2126,13 @@ public class Area : MonoBehaviour {
                 break;
             }
         }
-        // feverSpecialLastTime stays at its previous value for speeds other than 0.8, 0.65 and
-        // 0.5. The check compares floats exactly, so the table keys must be these literals.
-        if (feverSpeed == 0.8f) {
+        // feverSpecialLastTime stays at its previous value for speeds other than the three fever
+        // constants. The check compares floats exactly, so the table keys must be these constants.
+        if (feverSpeed == SettingData.FEVER_SPEED_HIGH) {
             this.feverSpecialLastTime = 0.3f;
-        } else if (feverSpeed == 0.65f) {
+        } else if (feverSpeed == SettingData.FEVER_SPEED_MIDDLE) {
             this.feverSpecialLastTime = 0.4f;
-        } else if (feverSpeed == 0.5f) {
+        } else if (feverSpeed == SettingData.FEVER_SPEED_LOW) {
             this.feverSpecialLastTime = 0.5f;
         }
     }
@@ -2148,7 +2148,7 @@ public class Area : MonoBehaviour {
         DateTime now = DateTime.Now;
         // 動画広告が見られるか
         bool isVideoable = false;
-        if (mm.movieState == 1 && Application.internetReachability != NetworkReachability.NotReachable) {
+        if (mm.movieState == MainManager.MOVIE_STATE_LOADED && Application.internetReachability != NetworkReachability.NotReachable) {
             isVideoable = true;
         }
         // A new banner is considered only outside fever with no banner shown. Banners whose saved
@@ -2230,35 +2230,35 @@ public class Area : MonoBehaviour {
                 saleOpenNum = 2;
                 bannerNoPushStartTime = now;
                 lotterySaleRestInMinuteTime = LOTTY_ALL_IN_MINUTE_TIME;
-                banner.SetId(1);
+                banner.SetId(Banner.BANNER_1);
                 banner.Fadein();
                 S_Lottery();
             } else if (saleLeaderOpenNum == 1) {
                 saleLeaderOpenNum = 2;
                 bannerNoPushStartTime = now;
                 lotterySaleLeaderRestInMinuteTime = LOTTY_ALL_IN_MINUTE_TIME;
-                banner.SetId(2);
+                banner.SetId(Banner.BANNER_2);
                 banner.Fadein();
                 S_Lottery();
             } else if (reviewOpenNum == 1) {
                 reviewOpenNum = 2;
                 bannerNoPushStartTime = now;
                 lotteryReviewRestInMinuteTime = LOTTY_ALL_IN_MINUTE_TIME;
-                banner.SetId(3);
+                banner.SetId(Banner.BANNER_3);
                 banner.Fadein();
                 S_Lottery();
             } else if (adverOpenNum == 1) {
                 adverOpenNum = 2;
                 bannerNoPushStartTime = now;
                 lotteryAdverRestInMinuteTime = LOTTY_ALL_IN_MINUTE_TIME;
-                banner.SetId(4);
+                banner.SetId(Banner.BANNER_4);
                 banner.Fadein();
                 S_Lottery();
             } else if (warpOpenNum == 1) {
                 warpOpenNum = 2;
                 bannerNoPushStartTime = now;
                 lotteryWarpRestInMinuteTime = LOTTY_ALL_IN_MINUTE_TIME;
-                banner.SetId(5);
+                banner.SetId(Banner.BANNER_5);
                 banner.Fadein();
                 S_Lottery();
             }
@@ -2381,8 +2381,8 @@ public class Area : MonoBehaviour {
             getMoney *= 10;
         }
         mm.money += getMoney;
-        if (mm.money > 999999999) {
-            mm.money = 999999999;
+        if (mm.money > MainManager.MAX_MONEY) {
+            mm.money = MainManager.MAX_MONEY;
         }
     }
     /// <summary>
@@ -2447,9 +2447,9 @@ public class Area : MonoBehaviour {
     public void SetDetail1(Baggage baggage) {
         this.speAnimBaggage = baggage;
         conveyor.RemoveBaggage(baggage);
-        if (baggage.GetId() == 30) {
+        if (baggage.GetId() == Baggage.ID_TREASURE) {
             SoundManager.Instance.PlaySE(SoundManager.se.SE_OPEN_ITEM);
-        } else if (baggage.GetId() == 31) {
+        } else if (baggage.GetId() == Baggage.ID_BOOK) {
             SoundManager.Instance.PlaySE(SoundManager.se.SE_OPEN_BOOK);
         }
     }
@@ -2458,9 +2458,9 @@ public class Area : MonoBehaviour {
     /// </summary>
     public void SetDetail2(Baggage baggage) {
         this.speAnimBaggage2 = baggage;
-        if (baggage.GetId() == 30) {
+        if (baggage.GetId() == Baggage.ID_TREASURE) {
             SoundManager.Instance.PlaySE(SoundManager.se.SE_OPEN_ITEM);
-        } else if (baggage.GetId() == 31) {
+        } else if (baggage.GetId() == Baggage.ID_BOOK) {
             SoundManager.Instance.PlaySE(SoundManager.se.SE_OPEN_BOOK);
         }
     }
@@ -2480,16 +2480,16 @@ public class Area : MonoBehaviour {
         if (limit == "one") {
             if(itemNumList[index] == 0) {
                 itemNumList[index] = 1;
-                AddMoney(combo,30);
+                AddMoney(combo,Baggage.ID_TREASURE);
             }
         } else if (limit == "round") {
             if (itemNumList[index] == mm.round) {
                 itemNumList[index] = mm.round + 1;
-                AddMoney(combo, 30);
+                AddMoney(combo, Baggage.ID_TREASURE);
             }
         } else if (limit == "none") {
             itemNumList[index]++;
-            AddMoney(combo,30);
+            AddMoney(combo,Baggage.ID_TREASURE);
         }
         int num = itemNumList[index];
         itemStageInList[index] = false;
@@ -2550,7 +2550,7 @@ public class Area : MonoBehaviour {
         int myIndex = mm.chapter * 100 + index;
         bookNumList[myIndex] = 1;
         bookNumInList[myIndex] = 1;
-        AddMoney(combo,31);
+        AddMoney(combo,Baggage.ID_BOOK);
         bookTextPageIndex = 0;
         bookTextPageList = (List<string>)book["text"];
         detailBook.transform.FindChild("Text(Text)").GetComponent<Text>().text = bookTextPageList[bookTextPageIndex];
@@ -2889,9 +2889,9 @@ public class Area : MonoBehaviour {
     public void FeverStart() {
         // Fever length depends on how it was earned: returnLeader 1 gives the normal length, 2 the
         // video length, and anything else the review length. It starts on the next play pass.
-        if (mm.returnLeader == 1) {
+        if (mm.returnLeader == MainManager.RETURN_LEADER_REVIEW) {
             this.feverReadyTime = FEVER_NORMAL_MAX_TIME;
-        } else if (mm.returnLeader == 2) {
+        } else if (mm.returnLeader == MainManager.RETURN_LEADER_MOVIE) {
             this.feverReadyTime = FEVER_MOVIE_MAX_TIME;
         } else {
             this.feverReadyTime = FEVER_REVIEW_MAX_TIME;
@@ -2988,7 +2988,7 @@ public class Area : MonoBehaviour {
             string str = ap.Substring(i * 5, 5);
             if (str != "ee000") {
                 int id = int.Parse(str.Substring(0, 2));
-                if (id == 30) {
+                if (id == Baggage.ID_TREASURE) {
                     isCrear = false;
                     break;
                 }
@@ -3105,7 +3105,7 @@ public class Area : MonoBehaviour {
                             if (isBook) {
                                 int select = aa[UnityEngine.Random.Range(0,aa.Count)];
                                 aa.Remove(select);
-                                string id = (31).ToString().PadLeft(2,'0');
+                                string id = Baggage.ID_BOOK.ToString().PadLeft(2,'0');
                                 string id2 = nextBookAppearNum.ToString().PadLeft(2,'0');
                                 string cageLevelText = "1";
                                 ap = ap.Substring(0,select * 5) + id + id2 + cageLevelText + ap.Substring((select + 1) * 5);
@@ -3129,7 +3129,7 @@ public class Area : MonoBehaviour {
                                     // specialPer is a percentage. For example, specialPer 2.5
                                     // gives Range(0,1000) < 25, a 2.5% chance.
                                     if (UnityEngine.Random.Range(0,1000) < specialPer * 10) {
-                                        string id = (30).ToString().PadLeft(2,'0');
+                                        string id = Baggage.ID_TREASURE.ToString().PadLeft(2,'0');
                                         string id2 = GetConditionsOtherSpecialId().ToString().PadLeft(2,'0');
                                         string cageLevelText = "1";
                                         ap = ap.Substring(0,select * 5) + id + id2 + cageLevelText + ap.Substring((select + 1) * 5);
@@ -3179,7 +3179,7 @@ public class Area : MonoBehaviour {
         if (isCrear) {
             if (bg.Count > 0) {
                 int select = bg[UnityEngine.Random.Range(0, bg.Count)];
-                int id = 30;
+                int id = Baggage.ID_TREASURE;
                 int id2 = -1;
                 List<int> list = new List<int>();
                 for(int j = 0; j < itemNumList.Count; j++) {

@@ -73,7 +73,7 @@ public class Banner : MonoBehaviour, IPointerDownHandler {
       // count is reset to 0 by SetMode, so this branch is the first frame of a fade-in; ids
       // outside 1 to 5 cancel it.
       if(count == 0){
-        if(id >= 1 && id <= 5){
+        if(id >= BANNER_1 && id <= BANNER_5){
           moveTime = 0f;
           spriteNum = 0;
           transform.GetComponent<UnityEngine.UI.Image>().sprite = bannerList[spriteNum];

@@ -114,7 +114,7 @@ public class Collection : MonoBehaviour
 				obj.GetComponent<Image>().sprite = rs.numList[int.Parse(str)];
 			}
 		}
-		for (int i = 0; i <= 9; i++)
+		for (int i = 0; i <= MainManager.MAX_CHAPTER; i++)
 		{
 			bool proStory = PlayerPrefs.GetInt("proStory" + i) > 0 || PlayerPrefs.GetInt("proStory_money" + i) > 0;
 			bool epiStory = PlayerPrefs.GetInt("epiStory" + i) > 0 || PlayerPrefs.GetInt("epiStory_money" + i) > 0;
@@ -141,7 +141,7 @@ public class Collection : MonoBehaviour
 		}
 		// A chapter's book button is unlocked once any single book in it is owned; book keys use
 		// chapter * 100 + index, so each chapter holds at most 100 books before keys collide.
-		for (int i = 0; i <= 9; i++)
+		for (int i = 0; i <= MainManager.MAX_CHAPTER; i++)
 		{
 			bool book = false;
 			for (int j = 0; j < SettingData.collectionBooksList[i].Length; j++)
@@ -469,7 +469,7 @@ public class Collection : MonoBehaviour
 		if (cnt == 7)
 		{
 			cnt = 0;
-			mm.ShowAdvertisingInterstitial(9);
+			mm.ShowAdvertisingInterstitial(MainManager.INTERSTITIAL_PLACE_COLLECTION_DETAIL_MOVE);
 		}
 	}
 

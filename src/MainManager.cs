@@ -1017,9 +1017,7 @@ public class MainManager : MonoBehaviour {
 
 	//imobile　モードジャンル広告
 	public void SetAdvertisingIcon () {
-		// The starting x value comes from an interstitial place constant, which is 10, not from a
-		// layout value.
-		int width1 = INTERSTITIAL_PLACE_COLLECTION_DETAIL_BOOK;
+		int width1 = 10;
 		int width2 = 820;
 		int height = 640;
 		
@@ -1123,8 +1121,8 @@ public class MainManager : MonoBehaviour {
 			// main thread.
 			interstitialShowState = INTERSTITIAL_SHOW_STATE_OPEN_WAIT;
 			interstitial.Show();
-			// Started by name, so it can only be stopped by name. It only waits for 5 seconds (300
-			// / 60) and changes no state.
+			// Started by name, so it can only be stopped by name. It only waits for 5 seconds and
+			// changes no state.
 			StartCoroutine ("WaitInterstitialOpened");
 		} else {
 			EndInterstitial ();
@@ -1222,7 +1220,7 @@ public class MainManager : MonoBehaviour {
 
 	//表示ウェイトコルーチン
 	private IEnumerator WaitInterstitialOpened () {
-		yield return new WaitForSeconds(KEEP_MAX_SCREEN_TIME / 60);
+		yield return new WaitForSeconds(5.0f);
 	}
 
 	//どのシーンからでもオーケー

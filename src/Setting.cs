@@ -115,7 +115,7 @@ public class Setting : MonoBehaviour {
 	
 	// レビュー表示
 	public void OpenEvaluation(){
-		Application.OpenURL("https://play.google.com/store/apps/details?id=com.obtenix.tunakoro");
+		Application.OpenURL(MainManager.STORE_TUNAKORO_URL);
 
 		// レビュー表示すれば、以後はレビューダイアログを出さない
 		PlayerPrefs.SetInt("isReview", 1);
@@ -132,6 +132,6 @@ public class Setting : MonoBehaviour {
 
 	// 開発元ページ
 	public void OpenObtenix(){
-		Application.OpenURL("https://play.google.com/store/apps/developer?id=Obtenix+inc.");
+		Application.OpenURL(MainManager.STORE_OBTENIX_URL);
 	}
 }

@@ -11,9 +11,8 @@ using System.Collections.Generic;
 public class SettingData
 {
     /// <summary>
-    /// These three constants serve as dictionary keys in chapterFeverSpeedList and as entries in
-    /// speedMaxLevelList. Changing one changes both tables. Float keys only match on the exact same
-    /// value, so lookups should pass these constants rather than retyped literals.
+    /// These three constants serve as dictionary keys in chapterFeverSpeedList. Float keys only match
+    /// on the exact same value, so lookups should pass these constants rather than retyped literals.
     /// </summary>
     public const float FEVER_SPEED_HIGH = 0.8f;
     public const float FEVER_SPEED_MIDDLE = 0.65f;
@@ -40,13 +39,12 @@ public class SettingData
 
     /// <summary>
     /// Maximum belt speed per motor level. The description texts show each value times 100 as km/h,
-    /// so 0.5 appears as 50km/h and 3.0 as 300km/h. Entries 1 and 2 are the fever constants, so
-    /// editing FEVER_SPEED_MIDDLE or FEVER_SPEED_HIGH also moves motor levels 1 and 2. The values
-    /// must keep rising with level for the "before → after" texts to hold.
+    /// so 0.5 appears as 50km/h and 3.0 as 300km/h. The values must keep rising with level for the
+    /// "before → after" texts to hold.
     /// </summary>
     public static float[] speedMaxLevelList =
     {
-        50f / 100f, FEVER_SPEED_MIDDLE ,FEVER_SPEED_HIGH, 95f / 100f, 110f / 100f, 125f / 100f,
+        50f / 100f, 65f / 100f, 80f / 100f, 95f / 100f, 110f / 100f, 125f / 100f,
         150f / 100f, 200f / 100f, 250f / 100f, 300f / 100f
     };
 

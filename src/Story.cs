@@ -409,7 +409,7 @@ public class Story : MonoBehaviour {
 		} else if (epilogue) {
 			// エピローグ
 			scenarioList = scenarioEpilogueList[chapter];
-			if (mm.round == 0 && chapter == 9) {
+			if (mm.round == 0 && chapter == MainManager.MAX_CHAPTER) {
 				// The thank-you lines go in before the final "{r}{f5}{q9}..." line, so the share
 				// panel still appears after them. This happens only in the first playthrough.
 				scenarioList.InsertRange(scenarioList.Count - 1, scenarioLastList);
@@ -645,7 +645,7 @@ public class Story : MonoBehaviour {
 
 								// The argument is compared as a string, so only the exact text "9"
 								// shows "完". Every other chapter shows "つづく".
-								if (charStr == (9).ToString()) {
+								if (charStr == MainManager.MAX_CHAPTER.ToString()) {
 									shareBack.transform.FindChild("Continue(Text)").GetComponent<Text>().text = "完";
 								} else {
 									shareBack.transform.FindChild("Continue(Text)").GetComponent<Text>().text = "つづく";
@@ -724,7 +724,7 @@ public class Story : MonoBehaviour {
 			// pictureType starts at 1, so the first swap picks the "a" or "c" image.
 			pictureType = (pictureType + 1) % 2;
 			bool isEpi9Common = false;
-			if (chapter == 9 && epilogue) {
+			if (chapter == MainManager.MAX_CHAPTER && epilogue) {
 				isEpi9Common = true;
 			}
 			string name = null;
@@ -782,7 +782,7 @@ public class Story : MonoBehaviour {
 				}
 			} else if (mm.GetMode() == MainManager.Mode.collection) {
 				if (!epilogue) {
-					mm.ShowAdvertisingInterstitial(4);
+					mm.ShowAdvertisingInterstitial(MainManager.INTERSTITIAL_PLACE_COLLECTION_STORY);
 					mm.SetVisibilityAdvertisingBanner(true);
 				}
 			} else if (mm.GetMode() == MainManager.Mode.setting) {
@@ -834,7 +834,7 @@ public class Story : MonoBehaviour {
 					requestReview.transform.FindChild("Review(Image)").GetComponent<Image>().SetNativeSize();
 					reviewFlag = true;
 				}
-			} else if (mm.chapter == 9) {
+			} else if (mm.chapter == MainManager.MAX_CHAPTER) {
 				if (reviewFlag) {
 					epiMove = EPI_MOVE_NEXT;
 					NextPage();

@@ -208,7 +208,7 @@ public class TestDebug : MonoBehaviour {
 			// Chapters 0 to 9 are rewritten; those before the chosen chapter get round+1, the rest
 			// get round. With chapter 2 and round 3, chapters 0 and 1 get 4 and chapters 2 to 9
 			// get 3.
-			for (int i = 0; i <= 9; i++) {
+			for (int i = 0; i <= MainManager.MAX_CHAPTER; i++) {
 				int nextPlus = 0;
 				if(i < chapter){
 					nextPlus = 1;

@@ -87,7 +87,7 @@ public class UICollection : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 			if(pushFlag){
 				// Delete acts only on a release that follows a press without leaving the button;
 				// OnPointerExit clears pushFlag.
-				mm.ShowAdvertisingInterstitial(8);
+				mm.ShowAdvertisingInterstitial(MainManager.INTERSTITIAL_PLACE_COLLECTION);
 				SoundManager.Instance.PlaySE(SoundManager.se.SE_DECISION);
 			}
 		}

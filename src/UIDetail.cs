@@ -142,7 +142,7 @@ public class UIDetail : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 					if(area.IsAppearDetail()){
 						area.AppearDetail();
 					} else {
-						mm.ShowAdvertisingInterstitial(1);
+						mm.ShowAdvertisingInterstitial(MainManager.INTERSTITIAL_PLACE_GAME_DETAIL);
 						SoundManager.Instance.PlaySE(SoundManager.se.SE_DECISION);
 					}
 				}
@@ -150,13 +150,13 @@ public class UIDetail : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 				if(collection.GetMode() == Collection.Mode.detailGoods){
 					if(pushFlag){
 						collection.transform.FindChild("UI/DetailGoods").gameObject.SetActive(false);
-						mm.ShowAdvertisingInterstitial(2);
+						mm.ShowAdvertisingInterstitial(MainManager.INTERSTITIAL_PLACE_COLLECTION_DETAIL);
 						SoundManager.Instance.PlaySE(SoundManager.se.SE_DECISION);
 					}
 				} else if(collection.GetMode() == Collection.Mode.detailBook){
 					if(pushFlag){
 						collection.transform.FindChild("UI/DetailBook").gameObject.SetActive(false);
-						mm.ShowAdvertisingInterstitial(10);
+						mm.ShowAdvertisingInterstitial(MainManager.INTERSTITIAL_PLACE_COLLECTION_DETAIL_BOOK);
 						SoundManager.Instance.PlaySE(SoundManager.se.SE_DECISION);
 					}
 				}
@@ -169,7 +169,7 @@ public class UIDetail : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 						if(area.IsAppearDetail()){
 							area.AppearDetail();
 						} else {
-							mm.ShowAdvertisingInterstitial(1);
+							mm.ShowAdvertisingInterstitial(MainManager.INTERSTITIAL_PLACE_GAME_DETAIL);
 							SoundManager.Instance.PlaySE(SoundManager.se.SE_DECISION);
 						}
 					}
@@ -177,7 +177,7 @@ public class UIDetail : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 			} else if (mm.GetMode () == MainManager.Mode.collection && collection && collection.GetMode() == Collection.Mode.detailBook && pushFlag) {
 				if(!collection.SetDetailBookNext()){
 					collection.transform.FindChild("UI/DetailBook").gameObject.SetActive(false);
-					mm.ShowAdvertisingInterstitial(10);
+					mm.ShowAdvertisingInterstitial(MainManager.INTERSTITIAL_PLACE_COLLECTION_DETAIL_BOOK);
 					SoundManager.Instance.PlaySE(SoundManager.se.SE_DECISION);
 				}
 			}
@@ -241,7 +241,7 @@ public class UIDetail : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 			text = SettingData.socialItemLineText;
 		}
 		// Throws if socialType matches none of the three types, since text stays null.
-		text = text.Replace ("ITEM_NAME", itemName);
+		text = text.Replace (SettingData.socialItemName, itemName);
 	
 		return text;
 	}
@@ -260,7 +260,7 @@ public class UIDetail : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 		else if (socialType == SOCIAL_TYPE_LINE) {
 			text = SettingData.socialStoryLineText;
 		}
-		text = text.Replace ("TITLE_NAME", storyTitle);
+		text = text.Replace (SettingData.socialStoryTitle, storyTitle);
 
 		return text;
 	}
