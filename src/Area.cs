@@ -1305,12 +1305,12 @@ public class Area : MonoBehaviour {
     }
     private void SetTextFever() {
         // Minutes and seconds of fever. For example, 75.4 s shows as "01" and "15".
-        string remainTime1 = Mathf.Floor(feverTime / 60f).ToString().PadLeft(2, '0');
-        string remainTime2 = Mathf.Floor(feverTime % 60f).ToString().PadLeft(2, '0');
-        feverTimeImageNumList[0].sprite = rs.numList[int.Parse(remainTime1.Substring(0, 1))];
-        feverTimeImageNumList[1].sprite = rs.numList[int.Parse(remainTime1.Substring(1, 1))];
-        feverTimeImageNumList[2].sprite = rs.numList[int.Parse(remainTime2.Substring(0, 1))];
-        feverTimeImageNumList[3].sprite = rs.numList[int.Parse(remainTime2.Substring(1, 1))];
+        string remainMinutes = Mathf.Floor(feverTime / 60f).ToString().PadLeft(2, '0');
+        string remainSeconds = Mathf.Floor(feverTime % 60f).ToString().PadLeft(2, '0');
+        feverTimeImageNumList[0].sprite = rs.numList[int.Parse(remainMinutes.Substring(0, 1))];
+        feverTimeImageNumList[1].sprite = rs.numList[int.Parse(remainMinutes.Substring(1, 1))];
+        feverTimeImageNumList[2].sprite = rs.numList[int.Parse(remainSeconds.Substring(0, 1))];
+        feverTimeImageNumList[3].sprite = rs.numList[int.Parse(remainSeconds.Substring(1, 1))];
         feverImageTime += Time.deltaTime;
         // Every 0.3 s, the fever title sprite and the conveyor's piyotaFeverNum frame both
         // advance, each wrapping around its own list length.
@@ -1844,14 +1844,14 @@ public class Area : MonoBehaviour {
         }
         id = 19;
         if (itemStageInList[id] == false && itemNumList[id] == 0) {
-            bool isNotHave = true;
+            bool isHaveAll = true;
             for (int i = 0; i <= id - 1; i++) {
                 if (itemNumList[i] == 0) {
-                    isNotHave = false;
+                    isHaveAll = false;
                     break;
                 }
             }
-            if (isNotHave) {
+            if (isHaveAll) {
                 return id;
             }
         }
@@ -1918,7 +1918,7 @@ public class Area : MonoBehaviour {
     public void SetBaggageDataList() {
         int id = 0;
         // 色
-        int cageLevel = UnityEngine.Random.Range(0, 2) == 0 ? Baggage.COLOR_RED : Baggage.COLOR_BLUE;
+        int color = UnityEngine.Random.Range(0, 2) == 0 ? Baggage.COLOR_RED : Baggage.COLOR_BLUE;
         if (separateId == SEPARATE_NORMAL_ID) {
             List<int> idList = new List<int>(SettingData.chapterBaggageIdList[mm.chapter].Keys);
             List<Hashtable> idDataList = new List<Hashtable>(SettingData.chapterBaggageIdList[mm.chapter].Values);
@@ -1965,11 +1965,11 @@ public class Area : MonoBehaviour {
             int index = UnityEngine.Random.Range(0, idList.Count);
             id = idList[index];
             if (index == idList.Count - 1) {
-                cageLevel = colorInt;
+                color = colorInt;
             }
         }
         baggageDataList[0] = id;
-        baggageDataList[1] = cageLevel;
+        baggageDataList[1] = color;
     }
     /// <summary>
     /// Shows the stop bubble, blinking every 0.6 s, while the belt is stopped. It starts the
@@ -2798,13 +2798,13 @@ public class Area : MonoBehaviour {
         }
         oilObj.transform.FindChild("Possesion/PossesionComma0").gameObject.SetActive(mm.money >= 1000000);
         oilObj.transform.FindChild("Possesion/PossesionComma1").gameObject.SetActive(mm.money >= 1000);
-        bool isBuyMotor = false;
+        bool isBuyOil = false;
         if (conveyor.oilLevel == 9) {
             oilObj.transform.FindChild("BuyOil(Button)").gameObject.SetActive(false);
         } else if (mm.money >= SettingData.oilLevelNeedMoneyList[conveyor.oilLevel]) {
-            isBuyMotor = true;
+            isBuyOil = true;
         }
-        oilObj.transform.FindChild("BuyOil(Button)").GetComponent<Image>().color = isBuyMotor ? Color.white : new Color(0.5f, 0.5f, 0.5f);
+        oilObj.transform.FindChild("BuyOil(Button)").GetComponent<Image>().color = isBuyOil ? Color.white : new Color(0.5f, 0.5f, 0.5f);
     }
     private void SetPopupCage() {
         if(conveyor.cageLevel == 9) {
@@ -2870,13 +2870,13 @@ public class Area : MonoBehaviour {
         }
         cageObj.transform.FindChild("Possesion/PossesionComma0").gameObject.SetActive(mm.money >= 1000000);
         cageObj.transform.FindChild("Possesion/PossesionComma1").gameObject.SetActive(mm.money >= 1000);
-        bool isBuyMotor = false;
+        bool isBuyCage = false;
         if (conveyor.cageLevel == 9) {
             cageObj.transform.FindChild("BuyCage(Button)").gameObject.SetActive(false);
         } else if (mm.money >= SettingData.cageLevelNeedMoneyList[conveyor.cageLevel]) {
-            isBuyMotor = true;
+            isBuyCage = true;
         }
-        cageObj.transform.FindChild("BuyCage(Button)").GetComponent<Image>().color = isBuyMotor ? Color.white : new Color(0.5f, 0.5f, 0.5f);
+        cageObj.transform.FindChild("BuyCage(Button)").GetComponent<Image>().color = isBuyCage ? Color.white : new Color(0.5f, 0.5f, 0.5f);
     }
     public void ClosePopup() {
         popObj.SetActive(false);
@@ -2946,9 +2946,9 @@ public class Area : MonoBehaviour {
         int motorLevel = PlayerPrefs.GetInt("motorLevel");
         int cageLevel = PlayerPrefs.GetInt("cageLevel");
         // "dropList" holds five characters per slot: a two-digit id, a two-digit special id, and
-        // one colour or cage digit. "ee000" marks an empty slot. For example, an item with id 3
+        // one colour digit. "ee000" marks an empty slot. For example, an item with id 3
         // and colour 2 is stored as "03002".
-        string ap = PlayerPrefs.GetString("dropList");
+        string dropListText = PlayerPrefs.GetString("dropList");
         string dateString = PlayerPrefs.GetString("date");
         if (string.IsNullOrEmpty(dateString)) {
             PlayerPrefs.SetString("date", DateTime.Now.ToString());
@@ -2960,41 +2960,41 @@ public class Area : MonoBehaviour {
         float combo = PlayerPrefs.GetInt("combo");
         // With no save, the string is padded to the largest cage size (dropCountMaxList[9]). That
         // keeps Substring(i * 5, 5) in range for every cage level.
-        if (ap.Length == 0) {
+        if (dropListText.Length == 0) {
             for(int i = 0; i < SettingData.dropCountMaxList[9]; i++) {
-                ap += "ee000";
+                dropListText += "ee000";
             }
         }
-        List<int> aa = new List<int>();
+        List<int> emptySlotList = new List<int>();
         // Only the first dropCountMaxList[cageLevel] slots count. Indexes of empty slots go into
-        // aa, and generated items may only land there.
+        // emptySlotList, and generated items may only land there.
         for (int i = 0; i < SettingData.dropCountMaxList[cageLevel]; i++) {
-            string str = ap.Substring(i * 5, 5);
+            string str = dropListText.Substring(i * 5, 5);
             if (str == "ee000") {
-                aa.Add(i);
+                emptySlotList.Add(i);
             }
         }
-        // isCrear decides whether one generated plain item is later swapped for a special item. It
+        // isClear decides whether one generated plain item is later swapped for a special item. It
         // stays true only when the cage level is at least 2, there was free room, no id-30 item is
         // already stored, and every free slot ends up filled.
-        bool isCrear = true;
+        bool isClear = true;
         if (cageLevel < 2) {
-            isCrear = false;
+            isClear = false;
         }
-        if (aa.Count == 0) {
-            isCrear = false;
+        if (emptySlotList.Count == 0) {
+            isClear = false;
         }
         for (int i = 0; i < SettingData.dropCountMaxList[cageLevel]; i++) {
-            string str = ap.Substring(i * 5, 5);
+            string str = dropListText.Substring(i * 5, 5);
             if (str != "ee000") {
                 int id = int.Parse(str.Substring(0, 2));
                 if (id == Baggage.ID_TREASURE) {
-                    isCrear = false;
+                    isClear = false;
                     break;
                 }
             }
         }
-        List<int> bg = new List<int>();
+        List<int> generatedSlotList = new List<int>();
         float goalMeter = float.Parse(SettingData.chapterDataList[chapter]["goalMeter"].ToString());
         float interval = float.Parse(SettingData.chapterDataList[chapter]["interval"].ToString());
         float specialPer = float.Parse(SettingData.chapterDataList[chapter]["specialPer"].ToString());
@@ -3041,15 +3041,15 @@ public class Area : MonoBehaviour {
             }
         }
         int num = 0;
-        bool isFrist = false;
+        bool isFirst = false;
         // Each pass spends saveTime on one step. The loop stops once the time runs out, no free
         // slot is left, or the last item was already scheduled.
         while(true) {
             if (lastBaggageFlag == 0) {
-                if (aa.Count > 0) {
+                if (emptySlotList.Count > 0) {
                     bool isGen = false;
-                    if(!isFrist) {
-                        isFrist = true;
+                    if(!isFirst) {
+                        isFirst = true;
                         // A meter of exactly 0 means a fresh chapter. The first step is skipped,
                         // and no time is spent.
                         if (meter == 0) {
@@ -3100,15 +3100,15 @@ public class Area : MonoBehaviour {
                                     isBook = true;
                                 }
                             }
-                            // A due book takes a random free slot at once, with cage digit "1". It
+                            // A due book takes a random free slot at once, with colour digit "1". It
                             // is recorded as placed so it is not placed again.
                             if (isBook) {
-                                int select = aa[UnityEngine.Random.Range(0,aa.Count)];
-                                aa.Remove(select);
-                                string id = Baggage.ID_BOOK.ToString().PadLeft(2,'0');
-                                string id2 = nextBookAppearNum.ToString().PadLeft(2,'0');
-                                string cageLevelText = "1";
-                                ap = ap.Substring(0,select * 5) + id + id2 + cageLevelText + ap.Substring((select + 1) * 5);
+                                int select = emptySlotList[UnityEngine.Random.Range(0,emptySlotList.Count)];
+                                emptySlotList.Remove(select);
+                                string idText = Baggage.ID_BOOK.ToString().PadLeft(2,'0');
+                                string specialIdText = nextBookAppearNum.ToString().PadLeft(2,'0');
+                                string colorText = "1";
+                                dropListText = dropListText.Substring(0,select * 5) + idText + specialIdText + colorText + dropListText.Substring((select + 1) * 5);
                                 int myIndex = mm.chapter * 100 + nextBookAppearNum;
                                 bookNumInList[myIndex] = 1;
                                 nextBookAppearNum++;
@@ -3116,7 +3116,7 @@ public class Area : MonoBehaviour {
                                     nextBookAppearNum = -1;
                                 }
                                 PlayerPrefs.SetInt("bookIn" + myIndex,bookNumInList[myIndex]);
-                                PlayerPrefs.SetString("dropList",ap);
+                                PlayerPrefs.SetString("dropList",dropListText);
                             } else {
                                 // Only every fifth generated position actually fills a slot.
                                 // Offline play therefore fills the cage five times more slowly
@@ -3124,27 +3124,28 @@ public class Area : MonoBehaviour {
                                 num++;
                                 if (num == 5) {
                                     num = 0;
-                                    int select = aa[UnityEngine.Random.Range(0,aa.Count)];
-                                    aa.Remove(select);
+                                    int select = emptySlotList[UnityEngine.Random.Range(0,emptySlotList.Count)];
+                                    emptySlotList.Remove(select);
                                     // specialPer is a percentage. For example, specialPer 2.5
                                     // gives Range(0,1000) < 25, a 2.5% chance.
                                     if (UnityEngine.Random.Range(0,1000) < specialPer * 10) {
-                                        string id = Baggage.ID_TREASURE.ToString().PadLeft(2,'0');
-                                        string id2 = GetConditionsOtherSpecialId().ToString().PadLeft(2,'0');
-                                        string cageLevelText = "1";
-                                        ap = ap.Substring(0,select * 5) + id + id2 + cageLevelText + ap.Substring((select + 1) * 5);
-                                        isCrear = false;
+                                        string idText = Baggage.ID_TREASURE.ToString().PadLeft(2,'0');
+                                        string specialIdText = GetConditionsOtherSpecialId().ToString().PadLeft(2,'0');
+                                        string colorText = "1";
+                                        dropListText = dropListText.Substring(0,select * 5) + idText + specialIdText + colorText + dropListText.Substring((select + 1) * 5);
+                                        isClear = false;
                                     } else {
                                         SetBaggageDataList();
-                                        string id = baggageDataList[0].ToString().PadLeft(2,'0');
-                                        string id2 = "00";
-                                        string cageLevelText = baggageDataList[1].ToString();
-                                        ap = ap.Substring(0,select * 5) + id + id2 + cageLevelText + ap.Substring((select + 1) * 5);
-                                        // Plain items placed here are remembered in bg, so one of
-                                        // them can later be replaced by a special item.
-                                        bg.Add(select);
+                                        string idText = baggageDataList[0].ToString().PadLeft(2,'0');
+                                        string specialIdText = "00";
+                                        string colorText = baggageDataList[1].ToString();
+                                        dropListText = dropListText.Substring(0,select * 5) + idText + specialIdText + colorText + dropListText.Substring((select + 1) * 5);
+                                        // Plain items placed here are remembered in
+                                        // generatedSlotList, so one of them can later be
+                                        // replaced by a special item.
+                                        generatedSlotList.Add(select);
                                     }
-                                    PlayerPrefs.SetString("dropList",ap);
+                                    PlayerPrefs.SetString("dropList",dropListText);
                                     // Filling a slot while away breaks the combo, unless
                                     // mm.isCombothrough was set on entry.
                                     if (combo != 0) {
@@ -3171,16 +3172,16 @@ public class Area : MonoBehaviour {
         }
         // The save time is reset here, so the same offline time is never applied twice.
         PlayerPrefs.SetString("date", DateTime.Now.ToString());
-        if (aa.Count > 0) {
-            isCrear = false;
+        if (emptySlotList.Count > 0) {
+            isClear = false;
         }
         // When every free slot was filled, one random plain item becomes an id-30 item. It prefers
         // an owned item with no limit ("none") and otherwise uses the other-special pick.
-        if (isCrear) {
-            if (bg.Count > 0) {
-                int select = bg[UnityEngine.Random.Range(0, bg.Count)];
+        if (isClear) {
+            if (generatedSlotList.Count > 0) {
+                int select = generatedSlotList[UnityEngine.Random.Range(0, generatedSlotList.Count)];
                 int id = Baggage.ID_TREASURE;
-                int id2 = -1;
+                int specialId = -1;
                 List<int> list = new List<int>();
                 for(int j = 0; j < itemNumList.Count; j++) {
                     if (itemNumList[j] >= 1) {
@@ -3190,17 +3191,17 @@ public class Area : MonoBehaviour {
                     }
                 }
                 if (list.Count > 0) {
-                    id2 = list[UnityEngine.Random.Range(0,list.Count)];
+                    specialId = list[UnityEngine.Random.Range(0,list.Count)];
                 }
-                if (id2 == -1) {
+                if (specialId == -1) {
                     // 該当アイテムが無い時その他のアイテムから選択
-                    id2 = GetConditionsOtherSpecialId();
+                    specialId = GetConditionsOtherSpecialId();
                 }
-                string id3 = id.ToString().PadLeft(2,'0');
-                string id4 = id2.ToString().PadLeft(2,'0');
-                string cageLevelText = "1";
-                ap = ap.Substring(0,select * 5) + id3 + id4 + cageLevelText + ap.Substring((select + 1) * 5);
-                PlayerPrefs.SetString("dropList",ap);
+                string idText = id.ToString().PadLeft(2,'0');
+                string specialIdText = specialId.ToString().PadLeft(2,'0');
+                string colorText = "1";
+                dropListText = dropListText.Substring(0,select * 5) + idText + specialIdText + colorText + dropListText.Substring((select + 1) * 5);
+                PlayerPrefs.SetString("dropList",dropListText);
             }
         }
     }
@@ -3212,31 +3213,31 @@ public class Area : MonoBehaviour {
         PlayerPrefs.SetInt("oilLevel", conveyor.oilLevel);
         PlayerPrefs.SetInt("cageLevel", conveyor.cageLevel);
         PlayerPrefs.SetInt("lastBaggage", lastBaggageFlag ? 1 : 0);
-        // ap starts as null. Appending to null in C# gives plain text, so the first slot writes
-        // correctly.
-        string ap = null;
+        // dropListText starts as null. Appending to null in C# gives plain text, so the first slot
+        // writes correctly.
+        string dropListText = null;
         for (int i = 0; i < conveyor.GetDropList().Count; i++) {
-            Baggage id = conveyor.GetDropList()[i];
+            Baggage baggage = conveyor.GetDropList()[i];
             if (conveyor.GetDropList()[i] == null) {
-                ap += "ee000";
+                dropListText += "ee000";
             } else {
-                Hashtable id3 = id.GetSpecial();
+                Hashtable special = baggage.GetSpecial();
                 // A special item stores its special id and a fixed "1" digit. A plain item stores
                 // "00" and its colour.
-                if (id3 != null) {
-                    string id4 = id.GetId().ToString().PadLeft(2,'0');
-                    string id5 = id3["id"].ToString().PadLeft(2,'0');
-                    string id6 = "1";
-                    ap += id4 + id5 + id6;
+                if (special != null) {
+                    string idText = baggage.GetId().ToString().PadLeft(2,'0');
+                    string specialIdText = special["id"].ToString().PadLeft(2,'0');
+                    string colorText = "1";
+                    dropListText += idText + specialIdText + colorText;
                 } else {
-                    string id5 = id.GetId().ToString().PadLeft(2,'0');
-                    string id6 = "00";
-                    int id7 = id.GetColor();
-                    ap += id5 + id6 + id7;
+                    string idText = baggage.GetId().ToString().PadLeft(2,'0');
+                    string specialIdText = "00";
+                    int color = baggage.GetColor();
+                    dropListText += idText + specialIdText + color;
                 }
             }
         }
-        PlayerPrefs.SetString("dropList", ap);
+        PlayerPrefs.SetString("dropList", dropListText);
         PlayerPrefs.SetInt("combo",combo);
         PlayerPrefs.SetString("date", DateTime.Now.ToString());
         PlayerPrefs.SetFloat("nextBaggageMeter", nextBaggageMeter);
@@ -3286,19 +3287,19 @@ public class Area : MonoBehaviour {
         float speedBaseline = SettingData.speedMinLevelList[conveyor.motorLevel] * Area.CHOSEI * 60f;
         float initialValueInterval = interval / speedBaseline;
         float remainValueMeter = (nextBaggageMeter - meter) / speedBaseline;
-        bool isFrist = false;
-        int num = conveyor.GetDropCount();
-        int num2 = SettingData.dropCountMaxList[conveyor.cageLevel];
-        if (num == num2) {
+        bool isFirst = false;
+        int dropCount = conveyor.GetDropCount();
+        int dropCountMax = SettingData.dropCountMaxList[conveyor.cageLevel];
+        if (dropCount == dropCountMax) {
             return 0;
         }
-        int aa = 0;
+        int stepCount = 0;
         DateTime now = DateTime.Now;
         // The i-- on four steps out of five makes each slot cost five generated positions,
         // matching the every-fifth rule in AD.
-        for (int i = num; i < num2; i++) {
-            if (!isFrist) {
-                isFrist = true;
+        for (int i = dropCount; i < dropCountMax; i++) {
+            if (!isFirst) {
+                isFirst = true;
                 // The first step waits only for the remaining distance to nextBaggageMeter. Every
                 // later step waits a full interval.
                 now = now.AddSeconds(remainValueMeter);
@@ -3310,9 +3311,9 @@ public class Area : MonoBehaviour {
             if (meter >= goalMeter) {
                 return 0;
             }
-            aa++;
-            if (aa == 5) {
-                aa = 0;
+            stepCount++;
+            if (stepCount == 5) {
+                stepCount = 0;
             } else {
                 i--;
             }

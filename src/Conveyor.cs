@@ -62,12 +62,12 @@ public class Conveyor : MonoBehaviour {
         cageLevel = PlayerPrefs.GetInt("cageLevel");
         speed = SettingData.speedMinLevelList[motorLevel];
         // 5文字で1枠: id2桁、スペシャルid2桁、色1桁。空は"ee000"
-        string ap = PlayerPrefs.GetString("dropList");
+        string dropListText = PlayerPrefs.GetString("dropList");
         for (int i = 0; i < GetDropList().Count; i++) {
-            if (ap.Length < (i + 1) * 5 || ap.Substring(i * 5, 5) == "ee000") {
+            if (dropListText.Length < (i + 1) * 5 || dropListText.Substring(i * 5, 5) == "ee000") {
                 continue;
             }
-            string str = ap.Substring(i * 5, 5);
+            string str = dropListText.Substring(i * 5, 5);
             Baggage baggage = NewBaggage(int.Parse(str.Substring(0, 2)), int.Parse(str.Substring(4, 1)), int.Parse(str.Substring(2, 2)));
             baggage.toDropAnim = Baggage.STATE_DROP;
             baggage.transform.localPosition = GetDropPos(i);

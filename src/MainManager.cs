@@ -1492,11 +1492,11 @@ public class MainManager : MonoBehaviour {
 		AndroidJavaObject wm = currentActivityObject.Call<AndroidJavaObject>("getWindowManager");
 		AndroidJavaObject display = wm.Call<AndroidJavaObject>("getDefaultDisplay");
 		display.Call("getMetrics", displayMetrics);
-		float value_ac = displayMetrics.Get<float>("density");
+		float density = displayMetrics.Get<float>("density");
 		
 		// Android only: reads the display density through JNI, so calling this on another platform
 		// fails. Converts screen pixels to density-independent units, rounded to nearest; e.g.
 		// size 820 at density 3.0 gives (int)(273.33 + 0.5) = 273.
-		return (int)(size / value_ac + 0.5f);
+		return (int)(size / density + 0.5f);
 	}
 }

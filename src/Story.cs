@@ -969,12 +969,12 @@ public class Story : MonoBehaviour {
 			"easetype", iTween.EaseType.linear,
 			"looptype", iTween.LoopType.loop
 		));
-		GameObject tutorialFlickGoLuggageRight = tutorial.transform.FindChild("FlickBaggageRight(Image)").gameObject;
-		tutorialFlickGoLuggageRight.SetActive(true);
+		GameObject tutorialFlickGoBaggageRight = tutorial.transform.FindChild("FlickBaggageRight(Image)").gameObject;
+		tutorialFlickGoBaggageRight.SetActive(true);
 		pos = new Vector3(50, 120);
-		tutorialFlickGoLuggageRight.transform.localPosition = pos;
-		tutorialFlickGoLuggageRight.transform.localRotation = Quaternion.Euler(Vector3.zero);
-		iTween.MoveTo(tutorialFlickGoLuggageRight, iTween.Hash(
+		tutorialFlickGoBaggageRight.transform.localPosition = pos;
+		tutorialFlickGoBaggageRight.transform.localRotation = Quaternion.Euler(Vector3.zero);
+		iTween.MoveTo(tutorialFlickGoBaggageRight, iTween.Hash(
 			"x", pos.x + 50,
 			"time", 1.0f,
 			"easetype", iTween.EaseType.linear,
@@ -982,25 +982,25 @@ public class Story : MonoBehaviour {
 		));
 	}
 	private void SetTutorialArrow3() {
-		GameObject tutorialFlickGoLuggageLeft = tutorial.transform.FindChild("FlickBaggageLeft(Image)").gameObject;
-		tutorialFlickGoLuggageLeft.SetActive(true);
+		GameObject tutorialFlickGoBaggageLeft = tutorial.transform.FindChild("FlickBaggageLeft(Image)").gameObject;
+		tutorialFlickGoBaggageLeft.SetActive(true);
 		Vector3 pos = new Vector3(-230, 330);
-		tutorialFlickGoLuggageLeft.transform.localPosition = pos;
-		tutorialFlickGoLuggageLeft.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 270));
-		iTween.Stop(tutorialFlickGoLuggageLeft);
-		iTween.MoveTo(tutorialFlickGoLuggageLeft, iTween.Hash(
+		tutorialFlickGoBaggageLeft.transform.localPosition = pos;
+		tutorialFlickGoBaggageLeft.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 270));
+		iTween.Stop(tutorialFlickGoBaggageLeft);
+		iTween.MoveTo(tutorialFlickGoBaggageLeft, iTween.Hash(
 			"y", pos.y - 70,
 			"time", 1.0f,
 			"easetype", iTween.EaseType.linear,
 			"looptype", iTween.LoopType.loop
 		));
-		GameObject tutorialFlickGoLuggageRight = tutorial.transform.FindChild("FlickBaggageRight(Image)").gameObject;
-		tutorialFlickGoLuggageRight.SetActive(true);
+		GameObject tutorialFlickGoBaggageRight = tutorial.transform.FindChild("FlickBaggageRight(Image)").gameObject;
+		tutorialFlickGoBaggageRight.SetActive(true);
 		pos = new Vector3(230, 330);
-		tutorialFlickGoLuggageRight.transform.localPosition = pos;
-		tutorialFlickGoLuggageRight.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 270));
-		iTween.Stop(tutorialFlickGoLuggageRight);
-		iTween.MoveTo(tutorialFlickGoLuggageRight, iTween.Hash(
+		tutorialFlickGoBaggageRight.transform.localPosition = pos;
+		tutorialFlickGoBaggageRight.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 270));
+		iTween.Stop(tutorialFlickGoBaggageRight);
+		iTween.MoveTo(tutorialFlickGoBaggageRight, iTween.Hash(
 			"y", pos.y - 70,
 			"time", 1.0f,
 			"easetype", iTween.EaseType.linear,

@@ -118,10 +118,10 @@ public class TestDebug : MonoBehaviour {
 		try{
 			InputField meterInput = GameObject.Find ("Meter(InputField)").GetComponent<InputField> ();
 			float meter = float.Parse (meterInput.text); 
-			float setMeter = PlayerPrefs.GetFloat ("meter");
+			float savedMeter = PlayerPrefs.GetFloat ("meter");
 			// Only the whole-number part is compared, so editing 12.3 to 12.8 saves nothing, while
 			// 12.8 to 13.1 saves both meter and nextBaggageMeter.
-			if ((int)meter != (int)setMeter) {
+			if ((int)meter != (int)savedMeter) {
 				PlayerPrefs.SetFloat("meter", meter);
 				PlayerPrefs.SetFloat("nextBaggageMeter", meter);
 				resetRoundFlag = true;
